@@ -1,0 +1,53 @@
+using UnityEngine;
+using Prime31;
+
+public class FacebookLoginButton : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () 
+	{
+		FacebookManager.loginFailedEvent += str =>
+		{
+			    Debug.Log("loginFailed");
+		}
+		           ;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+		
+		
+		// Polled each frame: a valid session hides the button, otherwise it is shown again.
+		if( FacebookAndroid.isSessionValid() )
+		{
+			if( true == gameObject.active )
+			{
+				gameObject.SetActiveRecursively( false ); 
+			}
+		}
+		else
+		{
+			// After the first login the hint label is hidden, but the button stays.
+			if( false == DataManager.Instance.IsFirstLogin()  )
+			{
+				transform.FindChild("Label").gameObject.SetActiveRecursively( false ); 
+			}
+			gameObject.SetActiveRecursively( true ); 
+		}
+	}
+	
+	/// <summary>
+	/// The result arrives through the plugin's login events.
+	/// </summary>
+	void OnClick()
+	{
+		FacebookAndroid.login();
+	}
+
+	void OnEnable()
+	{
+
+	}
+	
+}
