@@ -545,10 +545,11 @@ public class MonsterBase : MonoBehaviour
 		// The tag is taken from the root and also from the collider itself, because special
 		// attacks may tag only a child.
 		string tag = triggerEvent.otherCollider.transform.root.tag;
+		MyMissile missile = null;
 		if( tag == "MyMissile" || tag == "SpecialMissile" || triggerEvent.otherCollider.tag == "SpecialMissile" 
 		   || tag == "StarCollision" || triggerEvent.otherCollider.tag == "StarCollision" )
 		{
-			MyMissile missile = triggerEvent.otherCollider.transform.root.GetComponent<MyMissile>();
+			missile = triggerEvent.otherCollider.transform.root.GetComponent<MyMissile>();
 			if(missile == null){
 				missile = triggerEvent.otherCollider.GetComponent<MyMissile>();
 			}

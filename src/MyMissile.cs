@@ -330,7 +330,7 @@ public class MyMissile : MonoBehaviour {
 		}
 
 		// Enter 가 아니라면 return
-		if( triggerEvent.triggerType != ColliderTriggerEvent.TRIGGER_TYPE.TRIGGER_ENTER )
+		if( triggerEvent.triggerType != ColliderTriggerEvent.TRIGGER_TYPE.ENTER )
 		{
 			return;
 		}

@@ -58,7 +58,7 @@ public class UISpawnManager : MonoBehaviour
 		}
 	}
 
-	public GameObject PickUI(UI_TYPE type, GameObject target, bool bFollow)
+	public GameObject PickUI(UI_TYPE type, GameObject target, bool bFollow = true)
 	{
 		foreach(var ui in uiList)
 		{

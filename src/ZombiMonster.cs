@@ -1,4 +1,5 @@
 using UnityEngine;
+using SmoothMoves;
 
 /// <summary>
 /// Enemy that walks down in bursts with random pauses, then charges once it gets close to the
