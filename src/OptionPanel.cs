@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Option panel; its methods do nothing yet.
+/// Option panel; ShowPanel opens it.
 /// </summary>
 public class OptionPanel : MonoBehaviour 
 {
@@ -19,7 +19,7 @@ public class OptionPanel : MonoBehaviour
 
 	public void ShowPanel()
 	{
-
+		gameObject.SetActiveRecursively( true );
 	}
 
 	public GameObject parentPanel;

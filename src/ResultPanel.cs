@@ -341,7 +341,7 @@ public class ResultPanel : MonoBehaviour {
         GameManager.Instance.writeResultScoreToLeaderBoard((int)addMultiScore);
         GameManager.Instance.GetStatisticsManager().AddScore((int)addMultiScore);
 
-        Social.ReportScore((int)addMultiScore, "YOUR_LEADERBOARD_ID", (bool success) => {
+        Social.ReportScore((int)addMultiScore, "LEADERBOARD_ID_PLACEHOLDER", (bool success) => {
             // handle success or failure
             if (success)
             {

@@ -234,10 +234,10 @@ public class StatisticsManager : MonoBehaviour {
 
         // MONSTER HUNTER
         totalObjectiveList[(int)totalObjectiveIndex.OBJECTIVE_MONSTER_HUNTER_I].title = Localization.instance.Get("total_monster_1");
-        totalObjectiveList[(int)totalObjectiveIndex.OBJECTIVE_MONSTER_HUNTER_I].desc = Localization.instance.Get("total_crystal_1");
+        totalObjectiveList[(int)totalObjectiveIndex.OBJECTIVE_MONSTER_HUNTER_I].desc = Localization.instance.Get("total_monster_1_desc");
 
         totalObjectiveList[(int)totalObjectiveIndex.OBJECTIVE_MONSTER_HUNTER_II].title = Localization.instance.Get("total_monster_2");
-        totalObjectiveList[(int)totalObjectiveIndex.OBJECTIVE_MONSTER_HUNTER_II].desc = Localization.instance.Get("total_crystal_2");
+        totalObjectiveList[(int)totalObjectiveIndex.OBJECTIVE_MONSTER_HUNTER_II].desc = Localization.instance.Get("total_monster_2_desc");
 
         totalObjectiveList[(int)totalObjectiveIndex.OBJECTIVE_MONSTER_HUNTER_III].title = Localization.instance.Get("total_monster_3");
         totalObjectiveList[(int)totalObjectiveIndex.OBJECTIVE_MONSTER_HUNTER_III].desc = Localization.instance.Get("total_monster_3_desc");
@@ -281,7 +281,7 @@ public class StatisticsManager : MonoBehaviour {
 
         // 레벨 업
         totalObjectiveList[(int)totalObjectiveIndex.OBJECTIVE_UPGRADE_I].title = Localization.instance.Get("total_upgrade_1");
-        totalObjectiveList[(int)totalObjectiveIndex.OBJECTIVE_UPGRADE_I].desc = Localization.instance.Get("total_crystal_1");
+        totalObjectiveList[(int)totalObjectiveIndex.OBJECTIVE_UPGRADE_I].desc = Localization.instance.Get("total_upgrade_1_desc");
 
         totalObjectiveList[(int)totalObjectiveIndex.OBJECTIVE_UPGRADE_II].title = Localization.instance.Get("total_upgrade_2");
         totalObjectiveList[(int)totalObjectiveIndex.OBJECTIVE_UPGRADE_II].desc = Localization.instance.Get("total_upgrade_2_desc");

@@ -12,7 +12,7 @@ public class VibrateOnCheckBox : MonoBehaviour {
 	
 	void OnEnable()
 	{
-		GetComponent<UICheckbox>().isChecked = DataManager.Instance.GetSFX();
+		GetComponent<UICheckbox>().isChecked = DataManager.Instance.GetVibrate();
 	}
 	
 	void OnActivate(bool _enable)
