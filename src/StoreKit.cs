@@ -10,10 +10,16 @@ public class StoreKit : MonoBehaviour
 
     void OnEnable()
 	{
+		GoogleIABManager.purchaseSucceededEvent += purchaseSuccessful;
+		GoogleIABManager.purchaseFailedEvent += purchaseFailed;
+		GoogleIABManager.purchaseCancelledEvent += purchaseCancelled;
 	}
 
 	void OnDisable()
 	{
+		GoogleIABManager.purchaseSucceededEvent -= purchaseSuccessful;
+		GoogleIABManager.purchaseFailedEvent -= purchaseFailed;
+		GoogleIABManager.purchaseCancelledEvent -= purchaseCancelled;
 	}
 
 	void purchaseSuccessful(string productIdentifier)

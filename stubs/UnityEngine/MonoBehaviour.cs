@@ -69,7 +69,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Debug.LogError(e);
+				Debug.LogException(e);
 				more = false;
 			}
 			if (!more)
