@@ -46,14 +46,19 @@ public static class LobbyScene
 		}
 		foreach (GameObject panel in new[] { objective, option, upgrade, boost, statistics, store, purchase })
 			Play(Button(panel, "back", typeof(UIButton)), panel, Window, Direction.Reverse);
+		// The lobby makes way for the panels it opens, and their back buttons bring it back
+		foreach (GameObject panel in new[] { objective, option, upgrade, boost, statistics })
+			Play(panel.transform.Find("back").gameObject, lobby, "window - up", Direction.Forward);
 
 		// Lobby Panel: the lobby's buttons and polling labels
 		GameObject menu = Obj("menu", lobby, typeof(UIGrid));
 		lobby.GetComponent<LobbyPanel>().uiGrid = menu.GetComponent<UIGrid>();
-		Button(menu, "option", typeof(OptionButton)).GetComponent<OptionButton>().panel = option.GetComponent<OptionPanel>();
-		Objectives(menu, "objective", objective, MainObjectivePanel.OBJECTIVE_TYPE.TOTAL_OBJECTIVE);
-		Play(Button(menu, "statistics"), statistics, Window, Direction.Forward);
-		Play(Button(menu, "upgrade"), upgrade, Window, Direction.Forward);
+		GameObject optionButton = Button(menu, "option", typeof(OptionButton));
+		optionButton.GetComponent<OptionButton>().panel = option.GetComponent<OptionPanel>();
+		Play(optionButton, lobby, "window - up", Direction.Reverse);
+		Opens(Button(menu, "objective"), objective, lobby);
+		Opens(Button(menu, "statistics"), statistics, lobby);
+		Opens(Button(menu, "upgrade"), upgrade, lobby);
 		Button(menu, "achievements", typeof(GoogleAchievementButton));
 		GameCenterButton gameCenter = Button(menu, "leaderboards", typeof(GameCenterButton)).GetComponent<GameCenterButton>();
 		gameCenter.googleOb = Sprite(gameCenter.gameObject, "google", "google_play").gameObject;
@@ -61,10 +66,10 @@ public static class LobbyScene
 		Button(menu, "replays", typeof(WatchReplayButton), typeof(RecordSupportCheck));
 		GameObject share = Button(menu, "share", typeof(ShareReplay), typeof(RecordSupportCheck));
 		share.GetComponent<ShareReplay>().mylabel = Label(share, "Label", "Share your last run").gameObject;
-		Play(Button(lobby, "start"), boost, Window, Direction.Forward);
+		Opens(Button(lobby, "start"), boost, lobby);
 		GameObject shop = Button(lobby, "store", typeof(PurchaseButton));
 		shop.GetComponent<PurchaseButton>().parentPanel = lobby;
-		Play(shop, purchase, Window, Direction.Forward);
+		Opens(shop, purchase, lobby);
 		GameObject characterButton = Button(lobby, "character", typeof(CharacterButton));
 		characterButton.GetComponent<CharacterButton>().parentPanel = lobby;
 		Sprite(characterButton, "face", "char_face_knight");
@@ -88,7 +93,7 @@ public static class LobbyScene
 		Button(lobby, "facebook like", typeof(UIButton), typeof(FacebookLikeButton));
 		Button(lobby, "facebook refresh", typeof(FacebookRefreshButton));
 		Label(lobby, "facebook first login", "First Facebook login: +2000 crystals").gameObject.AddComponent<FacebookFirstLoginLabel>();
-		GameObject loading = Obj("LoadingText", lobby, typeof(LoadingText));
+		GameObject loading = Obj("LoadingText", anchor, typeof(LoadingText));
 		Clips(loading, ClipLength, Window);
 		loading.GetComponent<LoadingText>().boostPanel = boost;
 		loading.GetComponent<LoadingText>().tutorialPanel = tutorial;
@@ -218,6 +223,13 @@ public static class LobbyScene
 		if (direction == Direction.Forward) play.ifDisabledOnPlay = EnableCondition.EnableThenPlay;
 		else play.disableWhenFinished = DisableCondition.DisableAfterReverse;
 		return play;
+	}
+
+	/// <summary>The button opens the panel and hides the lobby.</summary>
+	static void Opens(GameObject button, GameObject panel, GameObject lobby)
+	{
+		Play(button, panel, Window, Direction.Forward);
+		Play(button, lobby, "window - up", Direction.Reverse);
 	}
 
 	static void Message(GameObject button, GameObject target, string functionName)

@@ -1,19 +1,18 @@
-using UnityEngine;
 using Xunit;
 
-public class LaunchTests
+public class LaunchTests : GameTest
 {
 	[Fact]
-	public void LogoSceneLoadsTheGameSceneAfterItsDelay()
+	public void LaunchShowsTheLobbyWithTheSavedProfile()
 	{
-		Engine.Reset();
-		Engine.BeginScene();
-		new GameObject("logo", typeof(NextScene));
-		Engine.EndScene();
+		Assert.True(Shown("Lobby Panel"));
+		Assert.False(Shown("Game UI Root/Camera"));
+		Assert.Equal("8,888,888", Text("Lobby Panel/crystal"));
 
-		Engine.RunSeconds(0.3f);
-		Assert.Empty(Engine.LoadedLevels);
-		Engine.RunSeconds(0.1f);
-		Assert.Contains("shootingRpg", Engine.LoadedLevels);
+		Data.DecreaseCrystalCount(888);
+		Restart();
+
+		Assert.Equal("8,888,000", Text("Lobby Panel/crystal"));
+		Assert.Equal(6, Data.GetPlayTicket());
 	}
 }
