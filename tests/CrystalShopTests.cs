@@ -1,0 +1,110 @@
+using Xunit;
+using Upgrade = DataManager.UPGRADE_TYPE;
+
+/// <summary>What crystals buy in the lobby: permanent upgrades, hero skins, and crystals from the store.</summary>
+public class CrystalShopTests : GameTest
+{
+	const int Start = 8888888;
+	const string Knight = "skin_grid/knight/";
+
+	static void LeaveCrystals(int count) { Data.DecreaseCrystalCount(Data.GetCrystalCount() - count); }
+
+	[Fact]
+	public void UpgradeIsBoughtWithCrystalsKeptAfterARestartAndRefusedWhenShort()
+	{
+		Tap("menu/upgrade");
+		Assert.Equal("1,000", Text("Upgrade Panel/max_mana/price"));
+		Tap("Upgrade Panel/max_mana");
+		Assert.Equal(Start - 1000, Data.GetCrystalCount());
+		Assert.Equal("2,000", Text("Upgrade Panel/max_mana/price"));
+
+		Restart();
+		Assert.Equal(1, Data.GetUpgrade(Upgrade.UPGRADE_MAX_MANA));
+		LeaveCrystals(1999);
+		Tap("menu/upgrade");
+		Tap("Upgrade Panel/max_mana");
+		Assert.Equal(1999, Data.GetCrystalCount());
+		Assert.Equal(1, Data.GetUpgrade(Upgrade.UPGRADE_MAX_MANA));
+		Assert.True(Shown("StoreConnectPanel/crystal"));
+	}
+
+	[Fact]
+	public void SkinIsBoughtAndSelectedThenTheHeroAndSkinAreSwitchedAndKept()
+	{
+		Tap("Lobby Panel/character");
+		Assert.False(Find("skin_grid/archer/default").GetComponent<UIButton>().isEnabled);
+		Assert.False(Find(Knight + "skin_1").GetComponent<UIButton>().isEnabled);
+		Tap(Knight + "skin_1/buy");
+		Assert.Equal("Buy Blood Knight for 30000 crystals?", Text("Popup Panel/label"));
+		Tap("Popup Panel/yes");
+		Assert.Equal(Start - 30000, Data.GetCrystalCount());
+		Assert.Equal((byte)CharacterManager.CHARACTER_SKIN.SKIN_KNIGHT_1, Data.GetCurrentCharacter());
+		Assert.NotEmpty(Game.GetPlayer().playerGameObject.replacedBoneTextures);
+		Assert.False(Shown(Knight + "skin_1/buy"));
+
+		Tap(Knight + "default");
+		Assert.Equal(0, Data.GetCurrentCharacter());
+		Assert.Empty(Game.GetPlayer().playerGameObject.replacedBoneTextures);
+		Tap(Knight + "skin_1");
+
+		Restart();
+		Assert.Equal((byte)CharacterManager.CHARACTER_SKIN.SKIN_KNIGHT_1, Data.GetCurrentCharacter());
+		Assert.NotEmpty(Game.GetPlayer().playerGameObject.replacedBoneTextures);
+		Tap("Lobby Panel/character");
+		Assert.True(Find(Knight + "skin_1").GetComponent<UIButton>().isEnabled);
+		Assert.Equal(Start - 30000, Data.GetCrystalCount());
+	}
+
+	[Fact]
+	public void UnpaidCrystalPurchaseShowsTheFailureAndKeepsCrystalsAPaidOneAddsThem()
+	{
+		Tap("Lobby Panel/store");
+		Tap("Purchase Panel/coin/crystal_one");
+		Wait(0.1f);
+		Assert.Equal("Purchase of crystal_one failed: no payment was made.", Text("Popup Panel/label"));
+		Assert.True(Shown("Popup Panel"));
+		Assert.False(Shown("Purchase Panel/block"));
+		Assert.Equal(Start, Data.GetCrystalCount());
+
+		Tap("Purchase Panel/coin/crystal_two");
+		GoogleIAB.CompletePurchaseForTest("crystal_two");
+		Wait(0.1f);
+		Assert.Equal("10000 crystals have been added. Thank you!", Text("Popup Panel/label"));
+		Assert.False(Shown("Purchase Panel/block"));
+		Restart();
+		Assert.Equal(Start + 10000, Data.GetCrystalCount());
+	}
+
+	// Rules: a price is paid only when it doesn't exceed the balance; above it, the store is offered instead.
+
+	[Fact]
+	public void PriceUpToTheBalanceIsPaidAboveItNothingIsSpentAndTheStoreIsOffered()
+	{
+		LeaveCrystals(1000);
+		Tap("menu/upgrade");
+		Tap("Upgrade Panel/exp");
+		Assert.Equal(0, Data.GetCrystalCount());
+		Assert.Equal(1, Data.GetUpgrade(Upgrade.UPGRADE_EXP));
+		Tap("Upgrade Panel/back");
+		Wait(0.5f);
+
+		Data.AddCrystalCount(30000);
+		Tap("Lobby Panel/character");
+		Tap(Knight + "skin_1/buy");
+		Assert.True(Shown("Popup Panel"));
+		Data.DecreaseCrystalCount(1);
+		Tap("Popup Panel/yes");
+		Wait(0.5f);
+		Assert.Equal(29999, Data.GetCrystalCount());
+		Assert.False(Data.GetCharacterSkinUnlock(CharacterManager.CHARACTER_SKIN.SKIN_KNIGHT_1));
+		Assert.Equal(0, Data.GetCurrentCharacter());
+
+		Tap(Knight + "skin_1/buy");
+		Assert.False(Shown("Popup Panel"));
+		Assert.True(Shown("StoreConnectPanel/crystal"));
+		Tap("StoreConnectPanel/yes");
+		Assert.True(Shown("Purchase Panel/coin"));
+		Assert.False(Shown("Purchase Panel/ticket"));
+		Assert.Equal(29999, Data.GetCrystalCount());
+	}
+}
