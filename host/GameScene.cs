@@ -98,7 +98,7 @@ public static class GameScene
 		effects.LevelUpAuraEffectPerfabs = Effect(EffectManager.EFFECT_TYPE.HIT_DEFAULT_MISSILE, 1.2f);
 
 		GameObject coins = Obj("CoinManager", null, typeof(CoinManager));
-		coins.GetComponent<CoinManager>().bonusBox = Obj("BonusBox", coins, typeof(SmoothMoves.Sprite));
+		coins.GetComponent<CoinManager>().bonusBox = Obj("BonusBox", coins);
 
 		// Main camera: one world unit a pixel, scrolling up
 		GameObject mainCamera = Obj("Main Camera", null, typeof(Camera));
