@@ -23,7 +23,6 @@ public abstract class GameTest : IDisposable
 		PlayGamesPlatform.ResetForTest();
 		Everyplay.ResetForTest();
 		RateMe.ResetForTest();
-		GoogleIAB.ResetForTest();
 		Scene.Load();
 	}
 

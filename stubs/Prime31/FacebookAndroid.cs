@@ -1,13 +1,8 @@
 // Stand-in for prime31's FacebookAndroid (Android Facebook plug-in): sign-in of one local player. login opens
 // the session at once and raises FacebookManager.sessionOpenedEvent. Not prime31's code; written from the callers.
-using System.Collections.Generic;
-
 public static class FacebookAndroid
 {
 	static bool sessionValid;
-
-	/// <summary>The permissions asked through reauthorizeWithPublishPermissions (all granted).</summary>
-	public static readonly List<string> GrantedPermissions = new List<string>();
 
 	public static void init(bool printKeyHash) { }
 
@@ -21,15 +16,11 @@ public static class FacebookAndroid
 
 	public static void logout() { sessionValid = false; }
 
-	public static void reauthorizeWithPublishPermissions(string[] permissions, FacebookSessionDefaultAudience defaultAudience)
-	{
-		foreach (string permission in permissions)
-			if (!GrantedPermissions.Contains(permission)) GrantedPermissions.Add(permission);
-	}
+	/// <summary>Every permission asked is granted.</summary>
+	public static void reauthorizeWithPublishPermissions(string[] permissions, FacebookSessionDefaultAudience defaultAudience) { }
 
 	internal static void Reset()
 	{
 		sessionValid = false;
-		GrantedPermissions.Clear();
 	}
 }

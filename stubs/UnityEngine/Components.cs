@@ -37,7 +37,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		[SerializeField] bool m_Enabled = true;
-		public bool isTrigger = true;
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
@@ -122,16 +121,13 @@ namespace UnityEngine
 		public bool loop;
 		[SerializeField] bool playing;
 
-		/// <summary>The clips played with PlayOneShot, last one last.</summary>
-		[NonSerialized] public readonly List<AudioClip> oneShots = new List<AudioClip>();
-
 		public bool isPlaying { get { return playing; } }
 
 		public void Play() { playing = clip != null; }
 
 		public void Stop() { playing = false; }
 
-		public void PlayOneShot(AudioClip clip) { oneShots.Add(clip); }
+		public void PlayOneShot(AudioClip clip) { }
 	}
 
 	[Serializable]

@@ -88,8 +88,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool started;
 		[NonSerialized] internal bool enabledState;
 
-		public bool useGUILayout = true;
-
 		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -114,20 +112,9 @@ namespace UnityEngine
 			return StartCoroutine((IEnumerator)method.Invoke(this, args));
 		}
 
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in Engine.coroutines)
-				if (c.owner == this) c.done = true;
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			Engine.invokes.Add(new Engine.PendingInvoke { owner = this, method = methodName, at = Time.time + time });
-		}
-
-		public void CancelInvoke()
-		{
-			Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
 		}
 	}
 }

@@ -64,7 +64,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return FindObjectOfType(typeof(T)) as T; }
 	}
 
 	public sealed class GameObject : Object
@@ -171,33 +170,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false); }
 
 		public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, true); }
-
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, false); }
-
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, true); }
-
-		void BroadcastMessage(string methodName, object value, bool hasValue)
-		{
-			if (!activeInHierarchy) return;
-			Messages.Send(this, methodName, value, hasValue);
-			foreach (Transform child in ownTransform.children.ToArray())
-				child.owner.BroadcastMessage(methodName, value, hasValue);
-		}
-
-		/// <summary>Finds an active object by name, or by a path of names from a root ("a/b/c").</summary>
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in Engine.LiveObjects())
-			{
-				if (go.transform.parent != null || !go.activeInHierarchy) continue;
-				if (go.name == name) return go;
-				Transform found = name.StartsWith(go.name + "/") ? go.transform.Find(name.Substring(go.name.Length + 1)) : null;
-				if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
-			}
-			foreach (GameObject go in Engine.LiveObjects())
-				if (go.name == name && go.activeInHierarchy) return go;
-			return null;
-		}
 	}
 
 	public class Component : Object
@@ -216,8 +188,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
 
-		public T[] GetComponents<T>() where T : Component { return owner.GetComponents<T>(); }
-
 		public Animation animation { get { return owner.animation; } }
 
 		public ParticleSystem particleSystem { get { return owner.particleSystem; } }
@@ -225,8 +195,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 
 		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-
-		public void BroadcastMessage(string methodName, object value) { owner.BroadcastMessage(methodName, value); }
 
 		/// <summary>Called by the engine every frame while the object is active (built-in components only).</summary>
 		internal virtual void Tick(float deltaTime) { }

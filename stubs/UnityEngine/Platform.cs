@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance()
@@ -21,7 +20,6 @@ namespace UnityEngine
 			frameCount++;
 			deltaTime = Engine.FrameTime * timeScale;
 			time += deltaTime;
-			realtimeSinceStartup += Engine.FrameTime;
 		}
 
 		internal static void Reset()
@@ -29,7 +27,6 @@ namespace UnityEngine
 			timeScale = 1f;
 			deltaTime = 0f;
 			time = 0f;
-			realtimeSinceStartup = 0f;
 			frameCount = 0;
 		}
 	}
@@ -57,7 +54,6 @@ namespace UnityEngine
 		public Vector2 position { get; private set; }
 		public Vector2 deltaPosition { get; private set; }
 		public TouchPhase phase { get; private set; }
-		public int fingerId { get { return 0; } }
 	}
 
 	/// <summary>Input as the host sets it for the next frame: touches and keys; keys pressed last one frame.</summary>
@@ -66,7 +62,6 @@ namespace UnityEngine
 		static Touch[] touches = new Touch[0];
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
-		static readonly HashSet<string> buttonsDown = new HashSet<string>();
 
 		public static Vector3 mousePosition;
 
@@ -78,7 +73,8 @@ namespace UnityEngine
 
 		public static bool GetKeyUp(KeyCode key) { return released.Contains(key); }
 
-		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
+		/// <summary>No virtual buttons here: the game is played by touch.</summary>
+		public static bool GetButtonDown(string buttonName) { return false; }
 
 		/// <summary>Touches for the frames to come, until set again (none: no finger on the screen).</summary>
 		public static void SetTouches(params Touch[] current) { touches = current; }
@@ -89,12 +85,9 @@ namespace UnityEngine
 			else if (held.Remove(key)) released.Add(key);
 		}
 
-		public static void PressButton(string buttonName) { buttonsDown.Add(buttonName); }
-
 		internal static void EndFrame()
 		{
 			released.Clear();
-			buttonsDown.Clear();
 		}
 
 		internal static void Reset()
@@ -102,7 +95,6 @@ namespace UnityEngine
 			touches = new Touch[0];
 			held.Clear();
 			released.Clear();
-			buttonsDown.Clear();
 			mousePosition = Vector3.zero;
 		}
 	}
@@ -148,8 +140,6 @@ namespace UnityEngine
 		{
 			if (!Quiet) Console.Error.WriteLine(message);
 		}
-
-		public static void LogWarning(object message) { Log(message); }
 
 		public static void LogError(object message) { Log("Error: " + message); }
 
@@ -198,19 +188,6 @@ namespace UnityEngine
 		{
 			Values[key] = value;
 			Save();
-		}
-
-		public static int GetInt(string key, int defaultValue = 0)
-		{
-			int value;
-			return int.TryParse(GetString(key, null), out value) ? value : defaultValue;
-		}
-
-		public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-
-		public static void DeleteKey(string key)
-		{
-			if (Values.Remove(key)) Save();
 		}
 
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
