@@ -27,6 +27,15 @@ public class ObjectiveTests : GameTest
 		return rows;
 	}
 
+	/// <summary>The description on the lobby list's row of that title.</summary>
+	static string Desc(string title)
+	{
+		foreach (Transform item in Find("Objective Panel/list/uigrid").transform)
+			if (item.gameObject && item.Find("title").GetComponent<UILabel>().text == title)
+				return item.Find("desc").GetComponent<UILabel>().text;
+		return null;
+	}
+
 	static void Kill(int monsters) { for (int i = 0; i < monsters; i++) Stats.AddMonsterKill(); }
 
 	[Fact]
@@ -47,6 +56,9 @@ public class ObjectiveTests : GameTest
 		Assert.Contains(new KeyValuePair<string, bool>("Runner I", true), Rows());
 		Assert.Contains(new KeyValuePair<string, bool>("Monster Hunter I", true), Rows());
 		Assert.Equal(6, Rows().FindAll(row => row.Value).Count);
+		Assert.Equal("Defeat 1,000 monsters in all", Desc("Monster Hunter I"));
+		Assert.Equal("Defeat 5,000 monsters in all", Desc("Monster Hunter II"));
+		Assert.Equal("Buy an upgrade", Desc("Upgrader I"));
 		Assert.Equal(100.0, Reported["ACHIEVEMENT_ID_RUN_5K"]);
 		Assert.Equal(100.0, Reported["ACHIEVEMENT_ID_DESTROY_1K"]);
 
