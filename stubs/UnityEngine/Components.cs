@@ -64,12 +64,18 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Sends OnTriggerEnter(other) to both objects when two active, enabled colliders begin to overlap.</summary>
+	/// <summary>Sends OnTriggerEnter(other) to both objects when two active, enabled colliders begin to overlap;
+	/// a collider switched off ends its contacts, so it enters again when it comes back overlapping.</summary>
 	internal static class Physics
 	{
-		static HashSet<long> touching = new HashSet<long>();
+		static Dictionary<long, KeyValuePair<Collider, Collider>> touching = new Dictionary<long, KeyValuePair<Collider, Collider>>();
 
-		internal static void Reset() { touching = new HashSet<long>(); }
+		internal static void Reset() { touching.Clear(); }
+
+		static bool Active(Collider c)
+		{
+			return !c.destroyed && c.enabled && !c.owner.isPrefab && c.gameObject.activeInHierarchy;
+		}
 
 		internal static void Step()
 		{
@@ -80,12 +86,12 @@ namespace UnityEngine
 			foreach (Collider c in Engine.colliders)
 			{
 				Vector3 min, max;
-				if (!c.enabled || c.owner.isPrefab || !c.gameObject.activeInHierarchy || !c.Bounds(out min, out max)) continue;
+				if (!Active(c) || !c.Bounds(out min, out max)) continue;
 				active.Add(c);
 				mins.Add(min);
 				maxs.Add(max);
 			}
-			HashSet<long> now = new HashSet<long>();
+			Dictionary<long, KeyValuePair<Collider, Collider>> now = new Dictionary<long, KeyValuePair<Collider, Collider>>();
 			List<KeyValuePair<Collider, Collider>> entered = new List<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < active.Count; i++)
 				for (int j = i + 1; j < active.Count; j++)
@@ -94,8 +100,9 @@ namespace UnityEngine
 					if (mins[i].x > maxs[j].x || mins[j].x > maxs[i].x || mins[i].y > maxs[j].y || mins[j].y > maxs[i].y) continue;
 					int a = active[i].GetInstanceID(), b = active[j].GetInstanceID();
 					long key = a < b ? ((long)a << 32) | (uint)b : ((long)b << 32) | (uint)a;
-					now.Add(key);
-					if (!touching.Contains(key)) entered.Add(new KeyValuePair<Collider, Collider>(active[i], active[j]));
+					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(active[i], active[j]);
+					now[key] = pair;
+					if (!touching.ContainsKey(key)) entered.Add(pair);
 				}
 			touching = now;
 			foreach (KeyValuePair<Collider, Collider> pair in entered)
@@ -104,6 +111,8 @@ namespace UnityEngine
 				pair.Key.gameObject.SendMessage("OnTriggerEnter", pair.Value);
 				pair.Value.gameObject.SendMessage("OnTriggerEnter", pair.Key);
 			}
+			foreach (KeyValuePair<long, KeyValuePair<Collider, Collider>> contact in new List<KeyValuePair<long, KeyValuePair<Collider, Collider>>>(touching))
+				if (!Active(contact.Value.Key) || !Active(contact.Value.Value)) touching.Remove(contact.Key);
 		}
 	}
 
