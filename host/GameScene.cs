@@ -298,7 +298,7 @@ public static class GameScene
 	// Bosses: their patterns run on their clips' triggers ("head" ends a pattern)
 	static GameObject WolfBoss()
 	{
-		WolfBoss wolf = Monster<WolfBoss>(MonsterIndex.WOLF, MonsterType.BOSS_MONSTER, 60f, 120, 100, 30, 1000, 40, "Idle", "Walk", "JumpIng");
+		WolfBoss wolf = Monster<WolfBoss>(MonsterIndex.WOLF, MonsterType.BOSS_MONSTER, 200f, 120, 100, 30, 1000, 40, "Idle", "Walk", "JumpIng");
 		Clip(wolf.monster, "Attack", 0.8f, 0.4f, "head");
 		Clip(wolf.monster, "JumpStart", 0.5f, 0.4f, "body");
 		Clip(wolf.monster, "JumpEnd", 0.5f, 0.1f, "body", 0.4f, "head");
