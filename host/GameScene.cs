@@ -159,9 +159,9 @@ public static class GameScene
 		Clips(pausePanel, 0.3f, "Window - Forward");
 		GameObject pause = At(Button(hud, "Pause", typeof(PauseButton)), 210, 340);
 		pause.GetComponent<PauseButton>().pausePanel = pausePanel;
-		Play(pause, pausePanel, Direction.Forward, EnableCondition.EnableThenPlay, DisableCondition.DoNotDisable);
+		Play(pause, pausePanel, "Window - Forward", Direction.Forward);
 		GameObject resume = At(Button(pausePanel, "Resume", typeof(UIButton), typeof(ResumeButton)), 0, 80);
-		Play(resume, pausePanel, Direction.Reverse, EnableCondition.DoNothing, DisableCondition.DisableAfterReverse);
+		Play(resume, pausePanel, "Window - Forward", Direction.Reverse);
 		RetryButton retry = At(Button(pausePanel, "Retry", typeof(UIButton), typeof(RetryButton)), 0, 0).GetComponent<RetryButton>();
 		retry.resumebutton = resume.GetComponent<UIButton>();
 		retry.mainbutton = At(Button(pausePanel, "BackToMain", typeof(UIButton), typeof(BacktoMainButton)), 0, -80).GetComponent<UIButton>();
@@ -420,16 +420,6 @@ public static class GameScene
 	}
 
 	// Small setup helpers; clip triggers are (time, bone name) pairs, audio clip fields get clips of their names
-	static void Play(GameObject button, GameObject panel, Direction direction, EnableCondition enable, DisableCondition disable)
-	{
-		UIButtonPlayAnimation play = button.AddComponent<UIButtonPlayAnimation>();
-		play.target = panel.GetComponent<Animation>();
-		play.clipName = "Window - Forward";
-		play.playDirection = direction;
-		play.ifDisabledOnPlay = enable;
-		play.disableWhenFinished = disable;
-	}
-
 	static GameObject At(GameObject go, float x, float y)
 	{
 		go.transform.localPosition = new Vector3(x, y, 0f);

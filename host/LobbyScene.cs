@@ -213,18 +213,6 @@ public static class LobbyScene
 		return panel;
 	}
 
-	/// <summary>A UIButtonPlayAnimation on button: forward enables the target first, reverse disables it after.</summary>
-	static UIButtonPlayAnimation Play(GameObject button, GameObject target, string clip, Direction direction)
-	{
-		UIButtonPlayAnimation play = button.AddComponent<UIButtonPlayAnimation>();
-		play.target = target.GetComponent<Animation>();
-		play.clipName = clip;
-		play.playDirection = direction;
-		if (direction == Direction.Forward) play.ifDisabledOnPlay = EnableCondition.EnableThenPlay;
-		else play.disableWhenFinished = DisableCondition.DisableAfterReverse;
-		return play;
-	}
-
 	/// <summary>The button opens the panel and hides the lobby.</summary>
 	static void Opens(GameObject button, GameObject panel, GameObject lobby)
 	{

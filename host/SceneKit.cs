@@ -1,4 +1,5 @@
 using System;
+using AnimationOrTween;
 using UnityEngine;
 
 /// <summary>
@@ -69,6 +70,18 @@ public static class SceneKit
 		Animation animation = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
 		foreach (string name in names) animation.AddClip(name, length);
 		return animation;
+	}
+
+	/// <summary>A UIButtonPlayAnimation on button: forward enables the target first, reverse disables it after.</summary>
+	public static UIButtonPlayAnimation Play(GameObject button, GameObject target, string clip, Direction direction)
+	{
+		UIButtonPlayAnimation play = button.AddComponent<UIButtonPlayAnimation>();
+		play.target = target.GetComponent<Animation>();
+		play.clipName = clip;
+		play.playDirection = direction;
+		if (direction == Direction.Forward) play.ifDisabledOnPlay = EnableCondition.EnableThenPlay;
+		else play.disableWhenFinished = DisableCondition.DisableAfterReverse;
+		return play;
 	}
 
 	public static AudioClip Sound(string name)

@@ -9,13 +9,7 @@ public class ExpTests : GameTest
 
 	static int Level { get { return Game.GetPlayerLevel(); } }
 
-	static int Coins()
-	{
-		int coins = 0;
-		foreach (GameObject go in Engine.Roots())
-			if (go.GetComponent<DropItem>() != null && go.tag == "Coin" && go.activeInHierarchy) coins++;
-		return coins;
-	}
+	static int Coins() { return HeroTests.Live("Coin").Count; }
 
 	[Fact]
 	public void ExperienceFromKillsFillsTheBarAndALevelUpStrengthensShotsAndTurnsEnemyShotsToCoins()

@@ -9,14 +9,9 @@ public static class FacebookManager
 	public static event Action<string> loginFailedEvent;
 #pragma warning restore 0067
 
-	/// <summary>Calls each handler, skipping those of destroyed scripts (left over from before Engine.Reset).</summary>
+	/// <summary>Calls each live handler.</summary>
 	internal static void RaiseSessionOpened()
 	{
-		if (sessionOpenedEvent == null) return;
-		foreach (Action handler in sessionOpenedEvent.GetInvocationList())
-		{
-			UnityEngine.Object owner = handler.Target as UnityEngine.Object;
-			if (ReferenceEquals(owner, null) || owner) handler();
-		}
+		foreach (Action handler in UnityEngine.Engine.LiveHandlers(sessionOpenedEvent)) handler();
 	}
 }

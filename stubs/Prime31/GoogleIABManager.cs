@@ -37,14 +37,9 @@ public class GoogleIABManager : MonoBehaviour
 		foreach (KeyValuePair<string, string> f in due) Raise(purchaseFailedEvent, f.Value);
 	}
 
-	/// <summary>Calls each handler, skipping those of destroyed scripts (left over from before Engine.Reset).</summary>
+	/// <summary>Calls each live handler.</summary>
 	static void Raise(Action<string> handlers, string value)
 	{
-		if (handlers == null) return;
-		foreach (Action<string> handler in handlers.GetInvocationList())
-		{
-			UnityEngine.Object owner = handler.Target as UnityEngine.Object;
-			if (ReferenceEquals(owner, null) || owner) handler(value);
-		}
+		foreach (Action<string> handler in Engine.LiveHandlers(handlers)) handler(value);
 	}
 }

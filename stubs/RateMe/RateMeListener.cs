@@ -8,17 +8,11 @@ public class RateMeListener
 	public static event Action OnRemindMeClickedEvent;
 	public static event Action OnCancelClickedEvent;
 
-	/// <summary>Calls each handler of the choice's event, skipping those of destroyed scripts (left over from
-	/// before Engine.Reset).</summary>
+	/// <summary>Calls each live handler of the choice's event.</summary>
 	internal static void Raise(RateMe.Choice choice)
 	{
 		Action handlers = choice == RateMe.Choice.Rate ? OnRateClickedEvent
 			: choice == RateMe.Choice.RemindMe ? OnRemindMeClickedEvent : OnCancelClickedEvent;
-		if (handlers == null) return;
-		foreach (Action handler in handlers.GetInvocationList())
-		{
-			UnityEngine.Object owner = handler.Target as UnityEngine.Object;
-			if (ReferenceEquals(owner, null) || owner) handler();
-		}
+		foreach (Action handler in UnityEngine.Engine.LiveHandlers(handlers)) handler();
 	}
 }

@@ -89,6 +89,18 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) { objects.Add(go); }
 
+		/// <summary>The handlers of a plug-in's static event, but those of scripts destroyed by an earlier Reset
+		/// (a new launch of the game has none of them).</summary>
+		internal static IEnumerable<T> LiveHandlers<T>(T handlers) where T : Delegate
+		{
+			if (handlers == null) yield break;
+			foreach (Delegate handler in handlers.GetInvocationList())
+			{
+				Object owner = handler.Target as Object;
+				if (ReferenceEquals(owner, null) || owner) yield return (T)handler;
+			}
+		}
+
 		internal static void Track(Component c)
 		{
 			if (c is MonoBehaviour) behaviours.Add((MonoBehaviour)c);
