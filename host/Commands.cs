@@ -147,7 +147,7 @@ public static class Commands
 			foreach (Transform t in Descendants(root.transform))
 			{
 				UILabel label = t.GetComponent<UILabel>();
-				if (label != null && t.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text))
+				if (label != null && label.enabled && t.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text))
 					text.AppendLine(PathOf(t) + " = " + label.text);
 			}
 		GameManager game = GameManager.Instance;
@@ -158,6 +158,22 @@ public static class Commands
 		if (game.GetPlayer() != null) text.AppendLine("hp = " + game.GetPlayer().healthPoint);
 		if (game.GetExpManager() != null) text.AppendLine("level = " + game.GetPlayerLevel());
 		return text.ToString().TrimEnd();
+	}
+
+	/// <summary>Answers the rating question with one of its buttons: rate, remind or cancel.</summary>
+	public static string Rate(string button)
+	{
+		RateMe.Choice choice;
+		switch (button)
+		{
+			case "rate": choice = RateMe.Choice.Rate; break;
+			case "remind": choice = RateMe.Choice.RemindMe; break;
+			case "cancel": choice = RateMe.Choice.Cancel; break;
+			default: return "usage: rate rate|remind|cancel";
+		}
+		if (!RateMe.Answer(choice)) return "no rating question";
+		Engine.Frame();
+		return "";
 	}
 
 	/// <summary>Runs one command line; returns what it says, or null for quit.</summary>
@@ -188,6 +204,7 @@ public static class Commands
 			case "wait":
 				if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) return "usage: wait SECONDS";
 				return Wait(number);
+			case "rate": return Rate(rest);
 			case "show": return Show();
 			case "quit": return null;
 			default: return "unknown command: " + words[0];

@@ -184,6 +184,8 @@ public static class GameScene
 		resultPanel.noneCompleteLabel = Label(result, "noneComplete", "No objective cleared").gameObject;
 		resultPanel.increaseScoreSpeed = 1000f;
 		Button(result, "back", typeof(ResultMainButton)).GetComponent<ResultMainButton>().parentPanel = resultPanel;
+		GameObject share = Button(result, "share", typeof(ShareReplay), typeof(RecordSupportCheck));
+		share.GetComponent<ShareReplay>().mylabel = Label(share, "Label", "Share this run").gameObject;
 
 		// Stage-clear shop
 		GameObject shop = Obj("MaintenancePanel", camera);

@@ -36,7 +36,7 @@ public static class LobbyScene
 		Clips(popup, ClipLength, "appear");
 		GameObject lobby = Panel(anchor, "Lobby Panel", true, typeof(LobbyPanel));
 		Clips(lobby, ClipLength, "window - up");
-		GameObject character = Panel(anchor, "Character Panel", true, typeof(CharacterPanel));
+		GameObject character = Panel(anchor, "Character Panel", true, typeof(CharacterPanel), typeof(PanelBack));
 		Sprite(anchor, "shdow panel", "shadow").gameObject.AddComponent<SpriteConvertSizeFitScreen>();
 		tutorial.GetComponent<PanelBack>().bParentPanel = false;
 		foreach (GameObject window in new[] { store, purchase, popup })
@@ -64,12 +64,10 @@ public static class LobbyScene
 		gameCenter.googleOb = Sprite(gameCenter.gameObject, "google", "google_play").gameObject;
 		gameCenter.appleOb = Sprite(gameCenter.gameObject, "apple", "game_center").gameObject;
 		Button(menu, "replays", typeof(WatchReplayButton), typeof(RecordSupportCheck));
-		GameObject share = Button(menu, "share", typeof(ShareReplay), typeof(RecordSupportCheck));
-		share.GetComponent<ShareReplay>().mylabel = Label(share, "Label", "Share your last run").gameObject;
 		Opens(Button(lobby, "start"), boost, lobby);
-		GameObject shop = Button(lobby, "store", typeof(PurchaseButton));
-		shop.GetComponent<PurchaseButton>().parentPanel = lobby;
+		GameObject shop = Button(lobby, "store");
 		Opens(shop, purchase, lobby);
+		shop.AddComponent<PurchaseButton>().parentPanel = lobby;
 		GameObject characterButton = Button(lobby, "character", typeof(CharacterButton));
 		characterButton.GetComponent<CharacterButton>().parentPanel = lobby;
 		Sprite(characterButton, "face", "char_face_knight");
@@ -100,13 +98,28 @@ public static class LobbyScene
 		Label(loading, "tip", "");
 		Label(loading, "loading", "Loading...");
 
-		// Boost Panel: the run's start, after the boosts (their buttons are not in src)
-		GameStartButton start = Button(boost, "start", typeof(GameStartButton)).GetComponent<GameStartButton>();
-		start.checkOut = Label(boost, "crystal", "").gameObject.AddComponent<CrystalCheckOutLabel>();
+		// Boost Panel: the boosts, each a checkbox with its price, then the run's start (its play animations first)
+		CrystalCheckOutLabel checkOut = Label(boost, "crystal", "").gameObject.AddComponent<CrystalCheckOutLabel>();
+		string[] boosts = { "hp", "levelup", "magnet", "doubleshot" };
+		int[] boostPrices = { 1000, 2000, 1000, 1500 };
+		for (int i = 0; i < boosts.Length; i++)
+		{
+			BattleItemManager item = Button(boost, boosts[i], typeof(UICheckbox), typeof(BattleItemManager)).GetComponent<BattleItemManager>();
+			item.kind = (BattleItemManager.ITEM_KIND)i;
+			item.price = boostPrices[i];
+			item.checkOut = checkOut;
+			Label(item.gameObject, "Label", string.Format("{0:N0}", boostPrices[i]));
+		}
+		GameObject startButton = Button(boost, "start");
+		UIButtonPlayAnimation toTutorial = Play(startButton, tutorial, Window, Direction.Forward);
+		UIButtonPlayAnimation toLoading = Play(startButton, loading, Window, Direction.Forward);
+		UIButtonPlayAnimation toStore = Play(startButton, store, Window, Direction.Forward);
+		GameStartButton start = startButton.AddComponent<GameStartButton>();
+		start.checkOut = checkOut;
 		start.loadingText = loading;
-		start._animation = Play(start.gameObject, tutorial, Window, Direction.Forward);
-		start._animation2 = Play(start.gameObject, loading, Window, Direction.Forward);
-		start._connectStoreAnimation = Play(start.gameObject, store, Window, Direction.Forward);
+		start._animation = toTutorial;
+		start._animation2 = toLoading;
+		start._connectStoreAnimation = toStore;
 
 		// Option Panel: settings
 		Toggle(option, "music", typeof(MusicOnCheckBox), true, "On");
@@ -155,10 +168,10 @@ public static class LobbyScene
 		StoreConnectPanel connect = store.GetComponent<StoreConnectPanel>();
 		connect.crystalLabel = Label(store, "crystal", "Not enough crystals. Go to the store?");
 		connect.ticketLabel = Label(store, "ticket", "No play tickets left. Go to the store?");
-		GameObject yes = Button(store, "yes", typeof(PurchaseButton));
-		connect._purchaseButton = yes.GetComponent<PurchaseButton>();
+		GameObject yes = Button(store, "yes");
 		Play(yes, purchase, Window, Direction.Forward);
 		Play(yes, store, Window, Direction.Reverse);
+		connect._purchaseButton = yes.AddComponent<PurchaseButton>();
 
 		// Purchase Panel: crystal products, as StoreKit maps them, and the ticket tab
 		PurchasePanel shopPanel = purchase.GetComponent<PurchasePanel>();

@@ -40,7 +40,7 @@ public class BackKeyTests : GameTest
 	[Fact]
 	public void TheBackKeyClosesAnOpenPanelAndTheLobbyComesBack()
 	{
-		foreach (string button in new[] { "Lobby Panel/menu/option", "Lobby Panel/start", "Lobby Panel/menu/upgrade" })
+		foreach (string button in new[] { "Lobby Panel/menu/option", "Lobby Panel/start", "Lobby Panel/menu/upgrade", "Lobby Panel/character" })
 		{
 			Tap(button);
 			Wait(0.5f);

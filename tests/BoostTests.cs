@@ -1,23 +1,16 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
-using Kind = BattleItemManager.ITEM_KIND;
 
 /// <summary>
-/// Boosts bought on the Boost Panel before a run. Their buttons are not in src, so a test does what they would:
-/// sets GameManager.boostData and puts the price on the panel's CrystalCheckOutLabel.
+/// Boosts bought on the Boost Panel before a run: each a checkbox (BattleItemManager) that sets
+/// GameManager.boostData and puts its price on the panel's CrystalCheckOutLabel.
 /// </summary>
 public class BoostTests : GameTest
 {
-	const int Price = 1000;
+	const int Prices = 1000 + 2000 + 1000 + 1500;
 
-	static CrystalCheckOutLabel CheckOut { get { return Find("Boost Panel/crystal").GetComponent<CrystalCheckOutLabel>(); } }
-
-	static void Buy(Kind kind)
-	{
-		Game.boostData[(int)kind] = true;
-		CheckOut.OnCheckOut(Price);
-	}
+	static void Pick(string boost) { Assert.Equal("", Commands.Check("Boost Panel/" + boost)); }
 
 	/// <summary>The rest of GameTest.StartRun, from the open Boost Panel, and a second of the run: its first shots in flight.</summary>
 	static void StartFromTheBoostPanel()
@@ -44,16 +37,16 @@ public class BoostTests : GameTest
 	}
 
 	[Fact]
-	public void BoostsBoughtBeforeARunApplyAtItsStart()
+	public void BoostsPickedBeforeARunApplyAtItsStart()
 	{
 		Tap("Lobby Panel/start");
-		foreach (Kind kind in new[] { Kind.KIND_RECOVERY_HP, Kind.KIND_LEVELUP, Kind.KIND_MAGNET, Kind.KIND_DOUBLESHOT }) Buy(kind);
-		Wait(1f);
-		Assert.Equal(string.Format("{0:N0}", 8888888 - 4 * Price), Text("Boost Panel/crystal"));
+		foreach (string boost in new[] { "hp", "levelup", "magnet", "doubleshot" }) Pick(boost);
+		Wait(2f);
+		Assert.Equal(string.Format("{0:N0}", 8888888 - Prices), Text("Boost Panel/crystal"));
 
 		StartFromTheBoostPanel();
 
-		Assert.Equal(8888888 - 4 * Price, Data.GetCrystalCount());
+		Assert.Equal(8888888 - Prices, Data.GetCrystalCount());
 		Player hero = Game.GetPlayer();
 		Assert.Equal(3, hero.healthPoint);
 		Assert.Equal(3, TicketTests.LitSprites("HUD/Hearts"));
@@ -64,26 +57,29 @@ public class BoostTests : GameTest
 		Assert.DoesNotContain(true, Game.boostData);
 
 		Restart();
-		Assert.Equal(8888888 - 4 * Price, Data.GetCrystalCount());
+		Assert.Equal(8888888 - Prices, Data.GetCrystalCount());
 	}
 
 	[Fact]
-	public void ACancelledBoostIsNeitherChargedNorApplied()
+	public void UnpickedOrTooDearBoostsAreNeitherChargedNorApplied()
 	{
+		CrystalShopTests.LeaveCrystals(2500);
 		Tap("Lobby Panel/start");
-		CheckOut.OnCancleCheckOut(Price);
-		Buy(Kind.KIND_RECOVERY_HP);
-		Game.boostData[(int)Kind.KIND_LEVELUP] = true;
-		CheckOut.OnCheckOut(Price);
-		Game.boostData[(int)Kind.KIND_LEVELUP] = false;
-		CheckOut.OnCancleCheckOut(Price);
+		Pick("magnet");
+		Pick("magnet");
+		Pick("levelup");
+		Pick("hp");
 		Wait(1f);
-		Assert.Equal(string.Format("{0:N0}", 8888888 - Price), Text("Boost Panel/crystal"));
+		Assert.Equal("500", Text("Boost Panel/crystal"));
+		Assert.False(Find("Boost Panel/hp").GetComponent<UICheckbox>().isChecked);
+		Tap("Boost Panel/back");
+		Wait(1f);
+		Tap("Lobby Panel/start");
 
 		StartFromTheBoostPanel();
 
-		Assert.Equal(8888888 - Price, Data.GetCrystalCount());
-		Assert.Equal(3, Game.GetPlayer().healthPoint);
+		Assert.Equal(2500, Data.GetCrystalCount());
+		Assert.Equal(2, Game.GetPlayer().healthPoint);
 		Assert.Equal(1, Game.GetPlayerLevel());
 		Assert.False(Game.GetPlayer().IsMagnet());
 		Assert.DoesNotContain(2, ShotsByHeight().Values);

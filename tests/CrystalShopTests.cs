@@ -7,7 +7,7 @@ public class CrystalShopTests : GameTest
 	const int Start = 8888888;
 	const string Knight = "skin_grid/knight/";
 
-	static void LeaveCrystals(int count) { Data.DecreaseCrystalCount(Data.GetCrystalCount() - count); }
+	internal static void LeaveCrystals(int count) { Data.DecreaseCrystalCount(Data.GetCrystalCount() - count); }
 
 	[Fact]
 	public void UpgradeIsBoughtWithCrystalsKeptAfterARestartAndRefusedWhenShort()

@@ -10,8 +10,6 @@ public class ReplayTests : GameTest
 		Assert.Equal("", Commands.Check("Option Panel/record"));
 		Tap("Option Panel/back");
 		Wait(0.5f);
-		Tap("menu/share");
-		Assert.Equal("sharing modal", Everyplay.SharedInstance.Shown[0]);
 		for (int game = 0; game < 4; game++) Game.GetStatisticsManager().AddGameOverCount();
 
 		StartRun();
@@ -25,9 +23,11 @@ public class ReplayTests : GameTest
 		Assert.False(Everyplay.IsRecording());
 		Assert.Equal("Knight", Everyplay.SharedInstance.Metadata["character"]);
 		Assert.True(Everyplay.SharedInstance.Metadata.ContainsKey("score"));
+		Tap("ResultPanel/share");
+		Assert.Equal("sharing modal", Everyplay.SharedInstance.Shown[0]);
 
 		int crystals = Data.GetCrystalCount();
-		Assert.True(RateMe.Answer(RateMe.Choice.Rate));
+		Assert.Equal("", Commands.Run("rate rate"));
 		Assert.Equal(crystals + 1000, Data.GetCrystalCount());
 		Tap("ResultPanel/back");
 		Wait(1f);

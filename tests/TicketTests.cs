@@ -132,4 +132,32 @@ public class TicketTests : GameTest
 		Assert.Equal(8, Data.GetPlayTicket());
 		Assert.Equal("+2", Text(TimeLabel));
 	}
+
+	[Fact]
+	public void AfterARunWithNoTicketsLeftStartOffersTheTicketTabAndTheStoreShowsItsCrystals()
+	{
+		SavedTickets(1, 0);
+		Restart();
+		StartRun();
+		Tap("HUD/Pause");
+		Tap("PausePanel/BackToMain");
+		Wait(1f);
+		Tap("Lobby Panel/start");
+		Tap("Boost Panel/start");
+		Wait(0.5f);
+		string shown = Commands.Show();
+		Assert.Contains("StoreConnectPanel/ticket = ", shown);
+		Assert.DoesNotContain("StoreConnectPanel/crystal = ", shown);
+
+		Tap("StoreConnectPanel/yes");
+		Wait(0.5f);
+		Assert.True(Shown("Purchase Panel/ticket tab"));
+		Assert.True(Find("Purchase Panel/ticket tab").GetComponent<UICheckbox>().isChecked);
+		Tap("Purchase Panel/back");
+		Tap("Boost Panel/back");
+		Wait(1f);
+		Tap("Lobby Panel/store");
+		Wait(0.5f);
+		Assert.True(Shown("Purchase Panel/coin/crystal_one"));
+	}
 }

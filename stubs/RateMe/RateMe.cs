@@ -1,4 +1,4 @@
-// Stand-in for the RateMe plug-in's RateMe class: askToRate keeps the question; Answer (a test's or the host's
+// Stand-in for the RateMe plug-in's RateMe class: askToRate keeps and prints the question; Answer (a test's or the host's
 // call) answers it, raising the matching RateMeListener event. Not the plug-in's code; written from the callers.
 using System;
 
@@ -26,6 +26,7 @@ public class RateMe
 	public static void askToRate(string appId, string title, string message, string rateButton, string remindButton, string cancelButton)
 	{
 		Asked = new Question { appId = appId, title = title, message = message, rateButton = rateButton, remindButton = remindButton, cancelButton = cancelButton };
+		Console.WriteLine("RateMe: " + title + ": " + message + " [" + rateButton + " | " + remindButton + " | " + cancelButton + "]");
 	}
 
 	public static void setRemindMeDelay(TimeSpan delay) { RemindMeDelay = delay; }
