@@ -174,6 +174,14 @@ public static class LobbyScene
 			Label(product, "Label", string.Format("{0:N0}", crystals[i]));
 		}
 		shopPanel.ticketPanel = Obj("ticket", purchase);
+		int[] counts = { 1, 6 }, prices = { 1000, 5000 };
+		for (int i = 0; i < counts.Length; i++)
+		{
+			PurchaseTicket offer = Button(shopPanel.ticketPanel, "tickets_" + counts[i], typeof(PurchaseTicket)).GetComponent<PurchaseTicket>();
+			offer.count = counts[i];
+			offer.price = prices[i];
+			Label(offer.gameObject, "Label", string.Format("Tickets x{0}: {1:N0} crystals", counts[i], prices[i]));
+		}
 		shopPanel.coinCheckbox = Tab(purchase, "coin tab", PurchasePanel.PANEL_TYPE.COIN);
 		shopPanel.ticketCheckbox = Tab(purchase, "ticket tab", PurchasePanel.PANEL_TYPE.TICKET);
 
