@@ -75,6 +75,29 @@ public class CrystalShopTests : GameTest
 		Assert.Equal(Start + 10000, Data.GetCrystalCount());
 	}
 
+	[Fact]
+	public void TicketsAreBoughtWithCrystalsWhenNoneAreLeftKeptAfterARestartAndRefusedWhenShort()
+	{
+		for (int i = 0; i < 6; i++) Data.DecreasePlayTicket();
+		Tap("Lobby Panel/start");
+		Tap("Boost Panel/start");
+		Tap("StoreConnectPanel/yes");
+		Tap("Purchase Panel/ticket/tickets_6");
+		Assert.Equal(6, Data.GetPlayTicket());
+		Assert.Equal(Start - 5000, Data.GetCrystalCount());
+
+		Restart();
+		Assert.Equal(6, TicketTests.LitSprites("Lobby Panel/tickets"));
+		LeaveCrystals(4999);
+		Tap("Lobby Panel/store");
+		Tap("Purchase Panel/ticket tab");
+		Tap("Purchase Panel/ticket/tickets_6");
+		Assert.Equal(4999, Data.GetCrystalCount());
+		Assert.Equal(6, Data.GetPlayTicket());
+		Assert.True(Shown("Purchase Panel/coin"));
+		Assert.False(Shown("Purchase Panel/ticket"));
+	}
+
 	// Rules: a price is paid only when it doesn't exceed the balance; above it, the store is offered instead.
 
 	[Fact]
