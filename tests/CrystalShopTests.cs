@@ -78,6 +78,7 @@ public class CrystalShopTests : GameTest
 	[Fact]
 	public void TicketsAreBoughtWithCrystalsWhenNoneAreLeftKeptAfterARestartAndRefusedWhenShort()
 	{
+		Game.GetStatisticsManager().AddGameOverCount();
 		for (int i = 0; i < 6; i++) Data.DecreasePlayTicket();
 		Tap("Lobby Panel/start");
 		Tap("Boost Panel/start");
@@ -85,15 +86,19 @@ public class CrystalShopTests : GameTest
 		Tap("Purchase Panel/ticket/tickets_6");
 		Assert.Equal(6, Data.GetPlayTicket());
 		Assert.Equal(Start - 5000, Data.GetCrystalCount());
+		Tap("Purchase Panel/back");
+		Tap("Boost Panel/start");
+		Wait(1f);
+		Assert.True(Game.bGameStart);
 
 		Restart();
-		Assert.Equal(6, TicketTests.LitSprites("Lobby Panel/tickets"));
+		Assert.Equal(5, TicketTests.LitSprites("Lobby Panel/tickets"));
 		LeaveCrystals(4999);
 		Tap("Lobby Panel/store");
 		Tap("Purchase Panel/ticket tab");
 		Tap("Purchase Panel/ticket/tickets_6");
 		Assert.Equal(4999, Data.GetCrystalCount());
-		Assert.Equal(6, Data.GetPlayTicket());
+		Assert.Equal(5, Data.GetPlayTicket());
 		Assert.True(Shown("Purchase Panel/coin"));
 		Assert.False(Shown("Purchase Panel/ticket"));
 	}
