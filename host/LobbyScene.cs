@@ -274,7 +274,7 @@ public static class LobbyScene
 		return row;
 	}
 
-	/// <summary>A SkinItem: the hero's select button (its "buy" has no script in src) and its skin's, bought with crystals.</summary>
+	/// <summary>A SkinItem: the hero's select button (its "buy" unlocks the archer and the wizard) and its skin's, bought with crystals.</summary>
 	static void Hero(GameObject grid, string name, CharacterManager.CHARACTER_INDEX hero, CharacterManager.CHARACTER_SKIN skin, GameObject store)
 	{
 		SkinItem item = Obj(name, grid, typeof(SkinItem)).GetComponent<SkinItem>();
@@ -283,7 +283,14 @@ public static class LobbyScene
 		GameObject select = Button(item.gameObject, "default", typeof(UIButton), typeof(SelectCharacterButton));
 		select.GetComponent<SelectCharacterButton>().index = hero;
 		Sprite(select, "Background", "WindowCaption");
-		Button(select, "buy", typeof(UIButton));
+		GameObject heroBuy = Button(select, "buy", typeof(UIButton));
+		if (hero != CharacterManager.CHARACTER_INDEX.CHARACTER_KNIGHT)
+		{
+			Play(heroBuy, store, Window, Direction.Forward);
+			heroBuy.AddComponent<BuyCharacterButton>().price = 20000;
+			heroBuy.GetComponent<BuyCharacterButton>().character = hero;
+			Label(heroBuy, "Label", "");
+		}
 		GameObject skinButton = Button(item.gameObject, "skin_1", typeof(UIButton), typeof(SelectSkinButton));
 		skinButton.GetComponent<SelectSkinButton>().index = skin;
 		Sprite(skinButton, "Background", "WindowCaption");

@@ -56,6 +56,35 @@ public class CrystalShopTests : GameTest
 	}
 
 	[Fact]
+	public void HeroIsOfferedTheStoreWhenShortThenBoughtPickedKeptAndItsObjectiveClearsAtTheNextGameOver()
+	{
+		const string Archer = "skin_grid/archer/default";
+		LeaveCrystals(19999);
+		Tap("Lobby Panel/character");
+		Tap(Archer + "/buy");
+		Assert.False(Shown("Popup Panel"));
+		Assert.True(Shown("StoreConnectPanel/crystal"));
+		Data.AddCrystalCount(1);
+		Tap(Archer + "/buy");
+		Assert.Equal("Buy Archer for 20000 crystals?", Text("Popup Panel/label"));
+		Tap("Popup Panel/yes");
+		Assert.Equal(0, Data.GetCrystalCount());
+		Tap(Archer);
+
+		Restart();
+		Assert.Equal((byte)CharacterManager.CHARACTER_INDEX.CHARACTER_ARCHER, Data.GetCurrentCharacter());
+		StartRun();
+		Wait(0.5f);
+		Assert.All(HeroTests.Live("MyMissile"), shot => Assert.StartsWith("ArrowShot", shot.name));
+		Assert.NotEmpty(HeroTests.Live("MyMissile"));
+		StageClearTests.ShotHitsTheHero();
+		Wait(1.6f);
+		StageClearTests.ShotHitsTheHero();
+		Wait(3f);
+		Assert.True(Game.GetStatisticsManager().GetTotalObjectiveList()[(int)StatisticsManager.totalObjectiveIndex.OBJECTIVE_CHARACTER_CHANGE].bClear);
+	}
+
+	[Fact]
 	public void UnpaidCrystalPurchaseShowsTheFailureAndKeepsCrystalsAPaidOneAddsThem()
 	{
 		Tap("Lobby Panel/store");
