@@ -40,8 +40,6 @@ public class BuyCharacterButton : MonoBehaviour {
 		DataManager.Instance.DecreaseCrystalCount(price);
 		DataManager.Instance.CharacterUnlock(character);
 		GameManager.Instance.GetStatisticsManager().AddCharacterBuy();
-		// Saved now so the objective still counts the purchase at a game over after a restart.
-		DataManager.Instance.StatisticSave();
 		// The item hides this button and enables the hero's select button and its skin's buy button.
 		transform.parent.parent.GetComponent<SkinItem>().UpdateItem();
 		GameManager.Instance.GetSoundManager().PlaySFX(SoundManager.SOUND_EFFECT.BUY_SOUND);

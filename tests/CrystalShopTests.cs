@@ -70,8 +70,6 @@ public class CrystalShopTests : GameTest
 		Tap("Popup Panel/yes");
 		Assert.Equal(0, Data.GetCrystalCount());
 		Tap(Archer);
-
-		Restart();
 		Assert.Equal((byte)CharacterManager.CHARACTER_INDEX.CHARACTER_ARCHER, Data.GetCurrentCharacter());
 		StartRun();
 		Wait(0.5f);
@@ -82,6 +80,10 @@ public class CrystalShopTests : GameTest
 		StageClearTests.ShotHitsTheHero();
 		Wait(3f);
 		Assert.True(Game.GetStatisticsManager().GetTotalObjectiveList()[(int)StatisticsManager.totalObjectiveIndex.OBJECTIVE_CHARACTER_CHANGE].bClear);
+
+		Restart();
+		Assert.Equal((byte)CharacterManager.CHARACTER_INDEX.CHARACTER_ARCHER, Data.GetCurrentCharacter());
+		Assert.True(Data.GetCharacterUnlock(CharacterManager.CHARACTER_INDEX.CHARACTER_ARCHER));
 	}
 
 	[Fact]
