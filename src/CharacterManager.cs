@@ -17,7 +17,7 @@ public class CharacterManager : MonoBehaviour {
         SKIN_KNIGHT_1 = 100,
         SKIN_MAGICIAN_1,
         SKIN_ARCHER_1,
-        EGGPLANT_KNIGHT
+        EGGPLANT_KNIGHT = SKIN_KNIGHT_1
     }
 
 

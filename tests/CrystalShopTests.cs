@@ -56,6 +56,17 @@ public class CrystalShopTests : GameTest
 	}
 
 	[Fact]
+	public void ARunWithTheKnightsSkinStartsWithOneMoreHeart()
+	{
+		Tap("Lobby Panel/character");
+		Tap(Knight + "skin_1/buy");
+		Tap("Popup Panel/yes");
+		StartRun();
+		Assert.Equal(Game.GetPlayer().startMaxHP + 1, Game.GetPlayer().healthPoint);
+		Assert.Equal(3, TicketTests.LitSprites("HUD/Hearts"));
+	}
+
+	[Fact]
 	public void UnpaidCrystalPurchaseShowsTheFailureAndKeepsCrystalsAPaidOneAddsThem()
 	{
 		Tap("Lobby Panel/store");
