@@ -73,7 +73,7 @@ public class BackKeyTests : GameTest
 	public void AMessagePopupClosesByItselfAfterFiveSecondsOrOnTheBackKey()
 	{
 		Tap("Lobby Panel/facebook logout");
-		Assert.Equal("Log out of Facebook?", Text("Popup Panel/label"));
+		Assert.Equal("You are logged out of Facebook.", Text("Popup Panel/label"));
 		Assert.False(Shown("Popup Panel/yes"));
 		Assert.False(Shown("Popup Panel/no"));
 		Wait(4.5f);
