@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A button of the stage-clear shop (MaintenancePanel), selling its current button_type for buyCost
-/// coins. It shows its price on the "price" child, is enabled while the coins cover the price, and
-/// sells once each time the shop opens.
+/// coins. It shows its price on the "price" child and is enabled while the coins cover the price.
 /// </summary>
 public class BuyButton : MonoBehaviour
 {
@@ -30,7 +29,6 @@ public class BuyButton : MonoBehaviour
 
 	private UIButton _button;
 	private UILabel _label;
-	private bool bBuy = false;								// bought since the shop opened
 
 	void Awake()
 	{
@@ -43,24 +41,21 @@ public class BuyButton : MonoBehaviour
 	/// </summary>
 	public void InitButton(int coinCount)
 	{
-		bBuy = false;
 		_label.text = string.Format("{0:N0}", buyCost);
 
 		ResetButton(coinCount);
 	}
 
 	/// <summary>
-	/// The coins changed: enabled while not yet bought and coinCount covers the price.
+	/// The coins changed: enabled while coinCount covers the price.
 	/// </summary>
 	public void ResetButton(int coinCount)
 	{
-		_button.isEnabled = (bBuy == false && buyCost <= coinCount);
+		_button.isEnabled = (buyCost <= coinCount);
 	}
 
 	void OnClick()
 	{
-		bBuy = true;
-
 		// The item is applied before paying, so the panel's status labels see the change.
 		ApplyItem();
 

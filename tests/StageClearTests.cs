@@ -58,7 +58,6 @@ public class StageClearTests : GameTest
 		Assert.Equal(Price("powerUp").ToString(), Text(Shop + "/powerUp/price"));
 		Tap(Shop + "/powerUp");
 		Assert.Equal(coins - Price("powerUp"), Coins);
-		Assert.Equal("disabled: " + Shop + "/powerUp", Commands.Tap(Shop + "/powerUp"));
 		Assert.NotEqual(damage, Text(Shop + "/status/damage"));
 		Assert.Equal(Color.yellow, Find(Shop + "/status/damage").GetComponent<UILabel>().color);
 		Wait(2f);
@@ -74,14 +73,14 @@ public class StageClearTests : GameTest
 	}
 
 	// Rules: prices (at the first boss level: a power-up 135, two 1.8 times that, damage and critical stones 15 % above
-	// the others, all rounded down to 5), a button refused when the coins fall short or once bought, and the heart on
-	// offer only below full HP (a second, different stone in its place).
+	// the others, all rounded down to 5), a button refused when the coins fall short and sold again while they cover
+	// it, and the heart on offer only below full HP (a second, different stone in its place).
 
 	[Fact]
 	public void ShopPricesRefuseWhatTheCoinsDoNotCoverAndOfferTheHeartOnlyBelowFullHp()
 	{
 		StartRun();
-		Game.AddCoinPoint(100);
+		Game.AddCoinPoint(120);
 		Game.StageClear();
 		Wait(0.5f);
 		Assert.False(Shown(Shop + "/heart"));
@@ -100,9 +99,10 @@ public class StageClearTests : GameTest
 
 		Assert.Equal("disabled: " + Shop + "/powerUp", Commands.Tap(Shop + "/powerUp"));
 		Assert.Equal("disabled: " + Shop + "/powerUp2", Commands.Tap(Shop + "/powerUp2"));
-		Assert.Equal(100, Coins);
+		Assert.Equal(120, Coins);
 		Tap(Shop + "/stone1");
-		Assert.Equal(100 - Price("stone1"), Coins);
+		Tap(Shop + "/stone1");
+		Assert.Equal(120 - 2 * Price("stone1"), Coins);
 		Assert.Equal("disabled: " + Shop + "/stone1", Commands.Tap(Shop + "/stone1"));
 		Assert.Equal("disabled: " + Shop + "/stone2", Commands.Tap(Shop + "/stone2"));
 		Skip();
@@ -118,6 +118,6 @@ public class StageClearTests : GameTest
 		Tap(Shop + "/heart");
 		Assert.Equal(2, Game.GetPlayer().healthPoint);
 		Assert.Equal(2, TicketTests.LitSprites("HUD/Hearts"));
-		Assert.Equal(350 - Price("stone1") - 200, Coins);
+		Assert.Equal(370 - 2 * Price("stone1") - 200, Coins);
 	}
 }
