@@ -18,12 +18,14 @@ public class FacebookLoginButton : MonoBehaviour {
 		
 		
 		
-		// Polled each frame: a valid session hides the button, otherwise it is shown again.
+		// Polled each frame: a valid session hides the button's children and turns its collider off (the
+		// object stays active, so this Update still runs), otherwise it is shown again.
 		if( FacebookAndroid.isSessionValid() )
 		{
 			if( true == gameObject.active )
 			{
-				gameObject.SetActiveRecursively( false ); 
+				foreach( Transform child in transform ) child.gameObject.SetActiveRecursively( false );
+				GetComponent<Collider>().enabled = false;
 			}
 		}
 		else
@@ -34,6 +36,7 @@ public class FacebookLoginButton : MonoBehaviour {
 				transform.FindChild("Label").gameObject.SetActiveRecursively( false ); 
 			}
 			gameObject.SetActiveRecursively( true ); 
+			GetComponent<Collider>().enabled = true;
 		}
 	}
 	

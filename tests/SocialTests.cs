@@ -38,7 +38,7 @@ public class SocialTests : GameTest
 		Tap("Lobby Panel/facebook login");
 		Wait(0.2f);
 		Assert.Equal(Start + 2000, Data.GetCrystalCount());
-		Assert.False(Shown("Lobby Panel/facebook login"));
+		Assert.Equal("disabled: Lobby Panel/facebook login", Commands.Tap("Lobby Panel/facebook login"));
 		int rival = Data.GetRivalScore();
 		Assert.Equal(new List<string> { "1 Ann 50,000", "2 Rival " + Score(rival), "3 Bob 100", "4 Player 0" }, Rows());
 		Assert.Equal("0", Text("uiGrid/MyLeaderItem(Clone)/dailyscore"));
@@ -65,6 +65,19 @@ public class SocialTests : GameTest
 		Assert.False(FacebookAndroid.isSessionValid());
 		Assert.True(Shown("Lobby Panel/facebook login"));
 		Assert.Equal(Start + 4000, Data.GetCrystalCount());
+	}
+
+	[Fact]
+	public void ALogoutShowsTheLoginButtonAgainAndItLogsInAgain()
+	{
+		Tap("Lobby Panel/facebook login");
+		Wait(0.5f);
+		Tap("Lobby Panel/facebook logout");
+		Wait(0.5f);
+		Assert.False(FacebookAndroid.isSessionValid());
+		Tap("Lobby Panel/facebook login");
+		Wait(0.5f);
+		Assert.True(FacebookAndroid.isSessionValid());
 	}
 
 	[Fact]
