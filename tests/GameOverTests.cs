@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 using InRun = StatisticsManager.ingameObjectiveIndex;
@@ -10,7 +9,7 @@ public class GameOverTests : GameTest
 	const int Start = 8888888;
 
 	/// <summary>Two enemy shots a second apart: the hero, at 2 HP, falls.</summary>
-	static void Fall()
+	internal static void Fall()
 	{
 		StageClearTests.ShotHitsTheHero();
 		Wait(1.6f);
@@ -65,17 +64,10 @@ public class GameOverTests : GameTest
 
 		int posted = (int)(score * 1.01f);
 		Assert.InRange(int.Parse(Text("ResultPanel/score").Replace(",", "")), posted - 1, posted + 1);
-		KeyValuePair<string, long> report = PlayGamesPlatform.Instance.Scores[PlayGamesPlatform.Instance.Scores.Count - 1];
-		Assert.InRange(report.Value, posted - 1, posted + 1);
-		Assert.Equal(report.Value, stats.GetBestScore());
-		Assert.Equal(report.Value, Data.GetDailyScore());
+		Assert.InRange(stats.GetBestScore(), posted - 1, posted + 1);
+		Assert.Equal(stats.GetBestScore(), Data.GetDailyScore());
 		Assert.Equal(1, stats.GetGameCount());
 		Assert.Equal(Game.GetCoinManager().GetCoinCount(), stats.GetTotalCrystalCount());
-
-		Tap("ResultPanel/back");
-		Wait(1f);
-		Tap("menu/leaderboards");
-		Assert.Contains("leaderboard " + report.Key, PlayGamesPlatform.Instance.Shown);
 	}
 
 	// Rule: the crystals paid at game over are 0.5 % of the score up to 150,000, then 0.13 % of the next 2,000,000,

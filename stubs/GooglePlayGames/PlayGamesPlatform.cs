@@ -1,6 +1,6 @@
 // Stand-in for Google Play Games' GooglePlayGames.PlayGamesPlatform: Activate makes it Social.Active; the local
-// player signs in at once; reported progress and scores are kept and answered true; the UIs print what is
-// kept. Not Google's code; written from the callers.
+// player signs in at once; until then reported progress and scores are refused (false, nothing kept), after it
+// they are kept and answered true; the UIs print what is kept. Not Google's code; written from the callers.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -57,14 +57,14 @@ namespace GooglePlayGames
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			Progress[achievementID] = progress;
-			callback(true);
+			if (user.authenticated) Progress[achievementID] = progress;
+			callback(user.authenticated);
 		}
 
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
-			Scores.Add(new KeyValuePair<string, long>(board, score));
-			callback(true);
+			if (user.authenticated) Scores.Add(new KeyValuePair<string, long>(board, score));
+			callback(user.authenticated);
 		}
 
 		public void ShowAchievementsUI()
