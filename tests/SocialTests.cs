@@ -30,6 +30,17 @@ public class SocialTests : GameTest
 
 	static string Score(int score) { return string.Format("{0:N0}", score); }
 
+	/// <summary>A run that ends at once with that score added, and back to the lobby from the result panel.</summary>
+	static void Run(int score)
+	{
+		StartRun();
+		Game.AddScore(score);
+		GameOverTests.Fall();
+		for (int i = 0; i < 100 && !Shown("ResultPanel/back"); i++) Wait(0.1f);
+		Tap("ResultPanel/back");
+		Wait(1f);
+	}
+
 	[Fact]
 	public void FacebookLoginRanksThePlayerAmongFriendsLikeAndRivalBonusPayAndLogoutEmptiesTheBoard()
 	{
@@ -56,6 +67,7 @@ public class SocialTests : GameTest
 		Tap("uiGrid/LeaderItem(Clone)/bonus");
 		Assert.Equal(Start + 4000, Data.GetCrystalCount());
 		Assert.Equal("Rival beaten! You got 1000 crystals.", Text("Popup Panel/label"));
+		Assert.StartsWith("disabled", Commands.Tap("uiGrid/LeaderItem(Clone)/bonus"));
 
 		Tap("Lobby Panel/facebook logout");
 		Wait(0.2f);
@@ -65,6 +77,24 @@ public class SocialTests : GameTest
 		Assert.False(FacebookAndroid.isSessionValid());
 		Assert.True(Shown("Lobby Panel/facebook login"));
 		Assert.Equal(Start + 4000, Data.GetCrystalCount());
+	}
+
+	[Fact]
+	public void ARunShowsOnTheFacebookRowAtOnceAndOnPlayGamesOnlyAfterSignInAndThePostedScoreOutlastsARestart()
+	{
+		Tap("Lobby Panel/facebook login");
+		Run(5000);
+		Assert.Contains("Player " + Score(Data.GetDailyScore()), string.Join(",", Rows()));
+		Assert.Equal(Score(Data.GetDailyScore()), Text("uiGrid/MyLeaderItem(Clone)/dailyscore"));
+		Tap("menu/leaderboards");
+		Assert.Empty(PlayGamesPlatform.Instance.Scores);
+
+		Restart();
+		Run(8000);
+		Assert.Equal(Data.GetDailyScore(), Assert.Single(PlayGamesPlatform.Instance.Scores).Value);
+		Restart();
+		Wait(0.2f);
+		Assert.Contains("Player " + Score(Data.GetDailyScore()), string.Join(",", Rows()));
 	}
 
 	[Fact]
@@ -122,6 +152,7 @@ public class SocialTests : GameTest
 	{
 		Tap("Lobby Panel/facebook login");
 		Game.writeResultScoreToLeaderBoard(5000);
+		Wait(0.2f);
 		Game.writeResultScoreToLeaderBoard(3000);
 		Wait(0.2f);
 		Assert.Contains("Player 5,000", string.Join(",", Rows()));
