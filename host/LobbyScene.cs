@@ -308,8 +308,9 @@ public static class LobbyScene
 		if (hero != CharacterManager.CHARACTER_INDEX.CHARACTER_KNIGHT)
 		{
 			Play(heroBuy, store, Window, Direction.Forward);
-			heroBuy.AddComponent<BuyCharacterButton>().price = 20000;
-			heroBuy.GetComponent<BuyCharacterButton>().character = hero;
+			BuyCharacterButton heroBuyer = heroBuy.AddComponent<BuyCharacterButton>();
+			heroBuyer.price = 20000;
+			heroBuyer.character = hero;
 			Label(heroBuy, "Label", "");
 		}
 		GameObject skinButton = Button(item.gameObject, "skin_1", typeof(UIButton), typeof(SelectSkinButton));

@@ -18,11 +18,11 @@ public class FacebookLoginButton : MonoBehaviour {
 		
 		
 		
-		// Polled each frame: a valid session hides the button's children and turns its collider off (the
+		// Polled each frame: a valid session hides the button's children and turns its collider off once (the
 		// object stays active, so this Update still runs), otherwise it is shown again.
 		if( FacebookAndroid.isSessionValid() )
 		{
-			if( true == gameObject.active )
+			if( true == GetComponent<Collider>().enabled )
 			{
 				foreach( Transform child in transform ) child.gameObject.SetActiveRecursively( false );
 				GetComponent<Collider>().enabled = false;
