@@ -30,12 +30,12 @@ public class FacebookLoginButton : MonoBehaviour {
 		}
 		else
 		{
+			gameObject.SetActiveRecursively( true ); 
 			// After the first login the hint label is hidden, but the button stays.
 			if( false == DataManager.Instance.IsFirstLogin()  )
 			{
 				transform.FindChild("Label").gameObject.SetActiveRecursively( false ); 
 			}
-			gameObject.SetActiveRecursively( true ); 
 			GetComponent<Collider>().enabled = true;
 		}
 	}

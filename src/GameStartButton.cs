@@ -58,6 +58,11 @@ public class GameStartButton : MonoBehaviour {
 				_animation2.enabled = true ; 	
 			}
 			
+			if( 0 == GameManager.Instance.GetStatisticsManager().GetGameCount() )
+			{
+				_animation.enabled = true; 
+			}
+			
 			if( true == _connectStoreAnimation.enabled )
 			{
 				_connectStoreAnimation.enabled = false; 

@@ -120,7 +120,6 @@ public class CrystalShopTests : GameTest
 	[Fact]
 	public void TicketsAreBoughtWithCrystalsWhenNoneAreLeftKeptAfterARestartAndRefusedWhenShort()
 	{
-		Game.GetStatisticsManager().AddGameOverCount();
 		for (int i = 0; i < 6; i++) Data.DecreasePlayTicket();
 		Tap("Lobby Panel/start");
 		Tap("Boost Panel/start");
@@ -130,6 +129,7 @@ public class CrystalShopTests : GameTest
 		Assert.Equal(Start - 5000, Data.GetCrystalCount());
 		Tap("Purchase Panel/back");
 		Tap("Boost Panel/start");
+		for (int page = 0; page < 5; page++) Tap("Tutorial Panel/next");
 		Wait(1f);
 		Assert.True(Game.bGameStart);
 

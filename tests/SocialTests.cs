@@ -87,6 +87,7 @@ public class SocialTests : GameTest
 		Tap("Lobby Panel/facebook logout");
 		Wait(0.5f);
 		Assert.False(FacebookAndroid.isSessionValid());
+		Assert.False(Shown("Lobby Panel/facebook login/Label"));
 		Tap("Lobby Panel/facebook login");
 		Wait(0.5f);
 		Assert.True(FacebookAndroid.isSessionValid());
