@@ -216,6 +216,9 @@ public class AproachMonster : MonsterBase
 		pos.z -= 0.1f;
 		
 		GameObject newMissile = GameManager.Instance.GetMissileManager().PickupEnemyMissile(MissileManager.ENEMY_MISSILE_TYPE.CHANG_MISSILE);
+		// A missing missile from the pool skips the shot.
+		if(newMissile == null)
+			return;
 		newMissile.transform.position = pos;
 		
 		if(monsterType == MonsterType.BOSS_MONSTER)

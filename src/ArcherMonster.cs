@@ -205,6 +205,9 @@ public class ArcherMonster : MonsterBase
 		pos.z -= 0.1f;
 		
 		GameObject newMissile = GameManager.Instance.GetMissileManager().PickupEnemyMissile(MissileManager.ENEMY_MISSILE_TYPE.ARROW_MISSILE);
+		// A missing missile from the pool skips the shot.
+		if(newMissile == null)
+			return;
 		newMissile.transform.position = pos;
 
 		newMissile.GetComponent<EnemyMissile>().targetDirection = targetDir;

@@ -53,6 +53,7 @@ public class DataManager : MonoBehaviour
     bool bUpdate110 = false;
 
     string kiiCloudAccount = string.Empty;
+    string kiiCloudPassword = string.Empty;
     int rivalScore = 15000;
 
     byte[] knightData;
@@ -353,10 +354,17 @@ public class DataManager : MonoBehaviour
         return (userId == kiiCloudAccount);
     }
 
-    public void SaveRegistKiiAccount(string userId)
+    public void SaveRegistKiiAccount(string userId, string password)
     {
         kiiCloudAccount = userId;
+        kiiCloudPassword = password;
         ES2.Save(kiiCloudAccount, USER_FILE_NAME, GetES2setting("regist_kii_account_id"));
+        ES2.Save(kiiCloudPassword, USER_FILE_NAME, GetES2setting("regist_kii_account_password"));
+    }
+
+    public string GetKiiAccountPassword()
+    {
+        return kiiCloudPassword;
     }
 
     public void CharacterUnlock(CharacterManager.CHARACTER_INDEX index)
@@ -692,6 +700,9 @@ public class DataManager : MonoBehaviour
             
             if (ES2.Exists(USER_FILE_NAME, GetES2setting("regist_kii_account_id")))
                 kiiCloudAccount = ES2.Load<string>(USER_FILE_NAME, GetES2setting("regist_kii_account_id"));
+
+            if (ES2.Exists(USER_FILE_NAME, GetES2setting("regist_kii_account_password")))
+                kiiCloudPassword = ES2.Load<string>(USER_FILE_NAME, GetES2setting("regist_kii_account_password"));
 
             if (ES2.Exists(USER_FILE_NAME, GetES2setting("gifton_member_session")))
                 giftOnMemberSession = ES2.Load<string>(USER_FILE_NAME, GetES2setting("gifton_member_session"));

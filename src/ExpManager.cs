@@ -119,7 +119,8 @@ public class ExpManager : MonoBehaviour
 		
 		// 마지막 레벨까지 도달했을 경우는 경험치는 넘어도 증가없이 꽉 차도록
 		// bar만 처리한다.
-		if(this.curExp >= expTable[this.curLevel])
+		// A gain worth several levels takes them all, up to the last level of the table.
+		while(this.curLevel < expTable.Length-1 && this.curExp >= expTable[this.curLevel])
 		{
 			this.curExp-=expTable[this.curLevel];
 			LevelUp();

@@ -301,6 +301,7 @@ public class GameManager : MonoBehaviour
 		slowCurTime = 0;
 		bSlowMode = true;
 		slowTargetTime = targetTime;
+		this.slowRate = slowRate;
 		Time.timeScale = slowRate;
 	}
 	

@@ -22,6 +22,12 @@ public class GoogleAchievementButton : MonoBehaviour {
 		{
 			Social.localUser.Authenticate( ( bool success ) => {
 
+				// A cancelled or failed sign-in records no login and opens nothing.
+				if( false == success )
+				{
+					return;
+				}
+
 				DataManager.Instance.GoogleGameServiceLogin(); 	
 
 				Social.ShowAchievementsUI(); 

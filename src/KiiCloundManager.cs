@@ -7,8 +7,6 @@ using KiiCorp.Cloud.Storage;
 
 public class KiiCloundManager : MonoBehaviour
 {
-	const string PASSWORD = "YOUR_PASSWORD";
-
 	private static KiiCloundManager _instance;
 	public string appId = "YOUR_APP_ID";
 	public string appSceretKey = "YOUR_APP_KEY";
@@ -58,7 +56,8 @@ public class KiiCloundManager : MonoBehaviour
 			InitKiiCloud();
 		}
 		
-		KiiUser.LogIn(userId, PASSWORD, new KiiUserCallback(CallbackLogin));
+		// Each account has its own password, made at sign-up and kept on this device.
+		KiiUser.LogIn(userId, DataManager.Instance.GetKiiAccountPassword(), new KiiUserCallback(CallbackLogin));
 	}
 	
 	//List<UserId> => Hashtable<UserId, RankingScore>
@@ -77,7 +76,8 @@ public class KiiCloundManager : MonoBehaviour
 			return;
 		}
 		
-		callbackUserScore += _callbackUserScoreList;
+		// Only this request's caller hears the result.
+		callbackUserScore = _callbackUserScoreList;
 		
 		//Create clauses to select users from friends list.
 		KiiClause[] user_clause = new KiiClause[userList.Count];
@@ -244,6 +244,10 @@ public class KiiCloundManager : MonoBehaviour
 	{
 		KiiUser user = null;
 		
+		byte[] secret = new byte[16];
+		System.Security.Cryptography.RandomNumberGenerator.Create().GetBytes(secret);
+		string password = BitConverter.ToString(secret).Replace("-", "");
+		
 		try 
 		{
 			user = KiiUser.BuilderWithName(userId).Build();
@@ -256,14 +260,14 @@ public class KiiCloundManager : MonoBehaviour
 		
 		try
 		{
-			user.Register(PASSWORD);
+			user.Register(password);
 		} 
 		catch (Exception e) 
 		{		  
 			Debug.LogError("Failed to signup " + e.ToString());
 			return;
 		}
-		DataManager.Instance.SaveRegistKiiAccount(myUserId);
+		DataManager.Instance.SaveRegistKiiAccount(myUserId, password);
 		
 		Debug.Log("Signup succeeded");
 		bucket = Kii.Bucket("GrowShooterStorage");

@@ -27,6 +27,8 @@ public class LeaderBoard : MonoBehaviour {
     private bool bRequestKiiUserScore;
     private List<GameObject> arrayItem;
     private List<string> friendIdList;
+    private bool bPictureUpdate;
+    private Action onSessionOpened;
 
     void Awake()
     {
@@ -162,6 +164,22 @@ public class LeaderBoard : MonoBehaviour {
                 #endregion
 
             }
+        }
+        // A rival that no row scored below goes last.
+        if (!bRival)
+        {
+            AddRival(Localization.instance.Get("rival"),
+                         DataManager.Instance.GetRivalScore(),
+                         "rival.player",
+                         rank + 1);
+            rank++;
+        }
+        // The refresh time is stamped once the whole table is built, so every row of this
+        // rebuild sees the same stored time.
+        if (bPictureUpdate)
+        {
+            DataManager.Instance.FacebookPictureUpdate();
+            bPictureUpdate = false;
         }
         // Example: 2 ranked rows add 2 blanks to reach 4; with 4 or more rows none are added.
         if (rank < MAX_COUNT_PER_PAGE)
@@ -307,7 +325,7 @@ public class LeaderBoard : MonoBehaviour {
         _uiGrid = this.transform.FindChild("uiGrid").GetComponent<UIGrid>();
         // On every session open: the first login grants 2000 crystals and asks for publish
         // permissions; later logins ask only until the request has been made once.
-        FacebookManager.sessionOpenedEvent += () =>
+        onSessionOpened = () =>
         {
             Debug.Log("leaderboard sessionOpen");
             if(DataManager.Instance.IsFirstLogin())
@@ -327,6 +345,7 @@ public class LeaderBoard : MonoBehaviour {
             Facebook.instance.getAppAccessToken(APP_ID, APP_SECRET, completionHandler);
             Facebook.instance.graphRequest("me", profileDelegate);
         };
+        FacebookManager.sessionOpenedEvent += onSessionOpened;
         // Logs in automatically only if the player was connected before; until then one blank row
         // is shown.
         FacebookAndroid.init(true);
@@ -339,6 +358,12 @@ public class LeaderBoard : MonoBehaviour {
     void Update()
     {
         
+    }
+
+    void OnDestroy()
+    {
+        // The event is static: a destroyed board must not answer the next session.
+        FacebookManager.sessionOpenedEvent -= onSessionOpened;
     }
 
     void LateUpdate()
@@ -368,8 +393,8 @@ public class LeaderBoard : MonoBehaviour {
         GameObject obj = Instantiate(itemPrefabs) as GameObject;
         bool bUpdatePicture = false;
         // Zero means pictures were never refreshed. Otherwise they are downloaded again only after
-        // more than one whole day (Days > 1 means at least 2 days); the stored time is reset as
-        // soon as a refresh is chosen.
+        // more than one whole day (Days > 1 means at least 2 days); the stored time is reset once
+        // the table that chose a refresh is built.
         if (DataManager.Instance.GetFacebookPictureUpdateTime() == 0)
         {
             bUpdatePicture = true;
@@ -381,7 +406,7 @@ public class LeaderBoard : MonoBehaviour {
                 bUpdatePicture = true;
         }
         if (bUpdatePicture)
-            DataManager.Instance.FacebookPictureUpdate();
+            bPictureUpdate = true;
         obj.GetComponent<LeaderItem>().InitLeader(name, string.Format("{0:N0}", score), id, rank, bUpdatePicture);
         obj.transform.parent = _uiGrid.transform;
         obj.transform.localScale = Vector3.one;
@@ -410,7 +435,7 @@ public class LeaderBoard : MonoBehaviour {
                 bUpdatePicture = true;
         }
         if (bUpdatePicture)
-            DataManager.Instance.FacebookPictureUpdate();
+            bPictureUpdate = true;
         obj.GetComponent<LeaderItem>().InitLeader(name,
                                                   string.Format("{0:N0}", score),
                                                   id,
@@ -444,7 +469,7 @@ public class LeaderBoard : MonoBehaviour {
                 bUpdatePicture = true;
         }
         if (bUpdatePicture)
-            DataManager.Instance.FacebookPictureUpdate();
+            bPictureUpdate = true;
         // Red marks a rival still to beat, or a beaten rival whose bonus is still unclaimed today.
         // Only that unclaimed case shows the bonus button; white means it was already claimed
         // today.

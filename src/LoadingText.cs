@@ -34,14 +34,16 @@ public class LoadingText : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		// While the boost or tutorial panel is up, one new tip is picked per showing; bChanged
-		// stops a re-pick each frame.
+		// While the boost or tutorial panel is up, one new tip is picked per showing and the
+		// labels hidden below are shown again; bChanged stops a re-pick each frame.
 		if( boostPanel.active || tutorialPanel.active )
 		{
 			if( false == bChanged )
 			{
 				string tipKey = string.Format( "loading_tip_{0}" , Random.Range( 0 , tip_count ) );
 				tipOb.GetComponent<UILabel>().text = Localization.instance.Get( tipKey );
+				tipOb.SetActiveRecursively( true );
+				loadingOb.SetActiveRecursively( true );
 				bChanged = true;
 			}
 		}

@@ -47,11 +47,13 @@ public class MainObjectivePanel : MonoBehaviour
             return;
         }
 		
+        // Activation comes first: an inactive panel's OnEnable lists the totals, and the clear
+        // below drops that list before this type's is added.
+        this.gameObject.SetActiveRecursively(true);
 		totalObjectivePanel.ClearItem();
 		totalObjectivePanel.transform.FindChild("uigrid").GetComponent<UIGrid>().Reposition();
 		// Objectives are refreshed before the lists are read so clear states are current.
 		GameManager.Instance.GetStatisticsManager().UpdateObjective();
-        this.gameObject.SetActiveRecursively(true);
         switch(type)
         {
             case OBJECTIVE_TYPE.INGAME_OBJECTIVE:

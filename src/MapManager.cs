@@ -85,8 +85,9 @@ public class MapManager : MonoBehaviour
 		bNextMapChange = true;
 		oldMapIndex = tarGetMapIndex;		
 		tarGetMapIndex = index;
-		// An out-of-range index is logged and falls back to stage 0 rather than throwing.
-		if( mapList.Length <= tarGetMapIndex)
+		// An out-of-range index is logged and falls back to stage 0 rather than throwing. Each
+		// stage has two prefabs, its joining piece and its repeating piece.
+		if( mapList.Length / 2 <= tarGetMapIndex)
 		{
 			Debug.LogError( "MapIndex Error");
 			tarGetMapIndex = 0;

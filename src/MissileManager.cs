@@ -149,9 +149,9 @@ public class MissileManager : MonoBehaviour {
 	
 	public GameObject PickupDefaultMissile(int level, Vector3 spawnPos)
 	{		
-		// Levels past the last prefab are clamped to the top level.
-		if(level >= myMissilePerfabs.Length)
-			level = myMissilePerfabs.Length - 1;
+		// Levels past the last prefab of the current class's set are clamped to the top level.
+		if(level >= myMissileList.Count / MAX_MY_MISSILE_COUNT)
+			level = myMissileList.Count / MAX_MY_MISSILE_COUNT - 1;
 		
 		// Level 2 searches indices 60 up to 89, the block that ChangDefaultMissile filled from the
 		// third prefab.

@@ -435,9 +435,12 @@ public class MonsterBase : MonoBehaviour
 			curColorTime = 0.0f;
 
 			damageSum += missile.damagePoint;
-			FlowText ft = damageLabel.GetComponent<FlowText>();
-			ft.Text = string.Format("{0}", damageSum);
-			ft.TextColor = Color.white;
+			if(damageLabel != null)
+			{
+				FlowText ft = damageLabel.GetComponent<FlowText>();
+				ft.Text = string.Format("{0}", damageSum);
+				ft.TextColor = Color.white;
+			}
 		}
 		else
 		{
@@ -557,7 +560,7 @@ public class MonsterBase : MonoBehaviour
 		}
 
 		// Special and star hits also apply knockback and a second, highlighted number. damageSum
-		// is bumped again here, on top of DamageProcess.
+		// takes the hit here only where DamageProcess did not (a breaking shot on a normal enemy).
 		if(tag == "SpecialMissile" || triggerEvent.otherCollider.tag == "SpecialMissile" 
 		   || tag == "StarCollision" || triggerEvent.otherCollider.tag == "StarCollision" )
 		{
@@ -578,21 +581,27 @@ public class MonsterBase : MonoBehaviour
 				}
 				
 				GameObject groupLabel = GameManager.Instance.GetUISpawnManager().PickUI (UISpawnManager.UI_TYPE.UI_FLOW_TEXT, myTransform.position);
-				FlowText ftd = groupLabel.GetComponent<FlowText>();
-				ftd.EffectScale();
-				ftd.Text = string.Format("{0}", missile.damagePoint);
-				ftd.TextColor = Color.yellow;
-				ftd.SetDepth(ftd.GetDepth()+1);
-				ftd.SetEffectText(UILabel.Effect.Outline, Color.black);
-				
-				
-				Vector3 labelSize = ftd.Size;
-				labelSize *= 1.5f;
-				ftd.Size = labelSize;
+				if(groupLabel != null)
+				{
+					FlowText ftd = groupLabel.GetComponent<FlowText>();
+					ftd.EffectScale();
+					ftd.Text = string.Format("{0}", missile.damagePoint);
+					ftd.TextColor = Color.yellow;
+					ftd.SetDepth(ftd.GetDepth()+1);
+					ftd.SetEffectText(UILabel.Effect.Outline, Color.black);
+					
+					
+					Vector3 labelSize = ftd.Size;
+					labelSize *= 1.5f;
+					ftd.Size = labelSize;
+				}
 
 				GameManager.Instance.GetEffectManager().PlayEffect(EffectManager.EFFECT_TYPE.HIT_DEFAULT_MISSILE, myTransform.position);
 
-				damageSum += missile.damagePoint;
+				if(monsterType != MonsterType.BOSS_MONSTER && missile.bDestroy)
+				{
+					damageSum += missile.damagePoint;
+				}
 				if(damageLabel != null)
 				{
 					FlowText ft = damageLabel.GetComponent<FlowText>();

@@ -286,11 +286,11 @@ public class MonsterSpawnManager : MonoBehaviour {
                         int secondHalf = (int)(halfCount * 0.5f);
                         if (i < secondHalf)
                         {
-                            param.spawn_x = Screen.width * section * (i + 1) - section * 0.3f * PatternProcessCount;
+                            param.spawn_x = Screen.width * section * (i + 1) - Screen.width * section * 0.3f * PatternProcessCount;
                         }
                         else
                         {
-                            param.spawn_x = Screen.width * section * (i + 1) + section * 0.3f * PatternProcessCount;
+                            param.spawn_x = Screen.width * section * (i + 1) + Screen.width * section * 0.3f * PatternProcessCount;
                         }
                         
                         param.type = mType;
@@ -311,9 +311,8 @@ public class MonsterSpawnManager : MonoBehaviour {
                     // and 0.2w from the left, then w-0.1w and w-0.2w from the right.
                     halfCount = (int)(totalSpawnMonsterCount * 0.5f);
 
-                    // For the archer pattern, mType stays ARCHER_MONSTER except at the first and
-                    // last index. Once one of those sets AIR_MONSTER, the value carries over to
-                    // the following indices because mType is not reset inside the loop.
+                    // For the archer pattern, mType is ARCHER_MONSTER except at the first and
+                    // last index, which are AIR_MONSTER.
                     mType = MonsterBase.MonsterType.ARCHER_MONSTER;
                     for (int i = 0; i < totalSpawnMonsterCount; ++i)
                     {
@@ -326,6 +325,10 @@ public class MonsterSpawnManager : MonoBehaviour {
                             if(i == 0 || i == totalSpawnMonsterCount-1)
                             {
                                 mType = MonsterBase.MonsterType.AIR_MONSTER;
+                            }
+                            else
+                            {
+                                mType = MonsterBase.MonsterType.ARCHER_MONSTER;
                             }
                         }
                         
@@ -377,11 +380,11 @@ public class MonsterSpawnManager : MonoBehaviour {
                         int secondHalf = (int)(halfCount * 0.5f);
                         if (i < secondHalf)
                         {
-                            param.spawn_x = Screen.width * section * (i + 1) - section * 0.3f * PatternProcessCount;
+                            param.spawn_x = Screen.width * section * (i + 1) - Screen.width * section * 0.3f * PatternProcessCount;
                         }
                         else
                         {
-                            param.spawn_x = Screen.width * section * (i + 1) + section * 0.3f * PatternProcessCount;
+                            param.spawn_x = Screen.width * section * (i + 1) + Screen.width * section * 0.3f * PatternProcessCount;
                         }
 
                         param.type = mType;
@@ -485,6 +488,7 @@ public class MonsterSpawnManager : MonoBehaviour {
                 if(GameManager.Instance.GetDropItemManager().IsFieldItem() == true)
                 {
                     stopMonsterSpawnCurTime = 0;
+                    return;
                 }
                 else
                 {
@@ -886,7 +890,7 @@ public class MonsterSpawnManager : MonoBehaviour {
 
     /// <summary>
     /// Spawns a giant from the normal pool. After more than three clears it also adds a giant
-    /// center attacker, and both use spawnMonsterCurLevelMin - 2. Before that, only the air giant
+    /// center attacker, and both use spawnMonsterCurLevelMin - 2, but at least 1. Before that, only the air giant
     /// spawns, at spawnMonsterCurLevelMax. Both are counted in monsterTypeCount under their own
     /// types.
     /// </summary>
@@ -909,7 +913,7 @@ public class MonsterSpawnManager : MonoBehaviour {
                 return;
             }
             giantMonster_Center.transform.position = screenPos;
-            giantMonster_Center.GetComponent<MonsterBase>().SetGiantLevel(spawnMonsterCurLevelMin - 2);
+            giantMonster_Center.GetComponent<MonsterBase>().SetGiantLevel(Math.Max(1, spawnMonsterCurLevelMin - 2));
             monsterTypeCount[(int)giantMonster_Center.GetComponent<MonsterBase>().monsterType]++;
         }
 
@@ -923,7 +927,7 @@ public class MonsterSpawnManager : MonoBehaviour {
 
         if(bossClearCount > 3)
         {
-            giantMonster.GetComponent<MonsterBase>().SetGiantLevel(spawnMonsterCurLevelMin - 2);
+            giantMonster.GetComponent<MonsterBase>().SetGiantLevel(Math.Max(1, spawnMonsterCurLevelMin - 2));
         }
         else
         {

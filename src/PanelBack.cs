@@ -33,10 +33,15 @@ public class PanelBack : MonoBehaviour {
 	void Update () {
 		
 		
-		// The close runs one frame after the key press, set through bClose.
+		// The close runs one frame after the key press, set through bClose; a popup gives up the
+		// popup state then too, so every panel under it still sees it open in the frame of the press.
 		if( true == bClose )
 		{
 			bClose = false;
+			if( true == bPopupWindow )
+			{
+				GameManager.Instance.PopupWindowClose(); 	
+			}
 			BackPanel(); 
 		}
 		
@@ -49,7 +54,6 @@ public class PanelBack : MonoBehaviour {
 				if( true == bPopupWindow )
 				{
 					bClose = true;
-					GameManager.Instance.PopupWindowClose(); 	
 				}
 			}
 			else

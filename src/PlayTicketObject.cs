@@ -119,8 +119,12 @@ public class PlayTicketObject : MonoBehaviour {
 	public void DecreaseHp()
 	{
 		Debug.Log( cur_hp ); 
-		// Needs cur_hp of at least 1; it decrements, then dims that slot.
-		heart_list[ -- cur_hp ].GetComponent<UISprite>().alpha = 0.3f ;
+		// Needs cur_hp of at least 1; it decrements, then dims that slot. A count still above
+		// the six slots only shrinks the "+n" surplus, so no slot dims.
+		if( -- cur_hp < MAX_TICKET_COUNT )
+		{
+			heart_list[ cur_hp ].GetComponent<UISprite>().alpha = 0.3f ;
+		}
 	}
 	
 	public void recoveryHp()
@@ -132,7 +136,11 @@ public class PlayTicketObject : MonoBehaviour {
 		}
 		
 		
-		// Lights slot cur_hp, then advances it.
-		heart_list[cur_hp++].GetComponent<UISprite>().alpha = 1 ;
+		// Lights slot cur_hp, then advances it; above the six slots there is no slot to light.
+		if( cur_hp < MAX_TICKET_COUNT )
+		{
+			heart_list[cur_hp].GetComponent<UISprite>().alpha = 1 ;
+		}
+		cur_hp++;
 	}
 }

@@ -13,6 +13,14 @@ public class RateMeObject : MonoBehaviour {
 		RateMe.setRemindMeDelay( new System.TimeSpan( 1, 0, 0, 0 ) );	
 	}
 
+	void OnDestroy()
+	{
+		// The events are static: a destroyed object must not answer, nor pay, the next click.
+		RateMeListener.OnRateClickedEvent -= OnRateClicked;
+		RateMeListener.OnRemindMeClickedEvent -= OnRemindMeClicked;
+		RateMeListener.OnCancelClickedEvent -= OnCancelClicked;
+	}
+
 	void OnRateClicked()
 	{
         // Adds 1000 crystals each time a Rate click event is received.

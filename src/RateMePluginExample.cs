@@ -15,6 +15,14 @@ public class RateMePluginExample : MonoBehaviour
 		RateMe.setRemindMeDelay( new TimeSpan( 0, 0, 0, 30 ) );
 	}
 	
+	private void OnDestroy()
+	{
+		// The events are static: a destroyed object must not answer the next click.
+		RateMeListener.OnRateClickedEvent -= OnRateClicked;
+		RateMeListener.OnRemindMeClickedEvent -= OnRemindMeClicked;
+		RateMeListener.OnCancelClickedEvent -= OnCancelClicked;
+	}
+	
 	/// <summary>
 	/// OnGUI can run several times per frame; GUI.Button returns true only on the click.
 	/// </summary>

@@ -367,6 +367,9 @@ public class Richking : MonsterBase
             
             
             GameObject missile = GameManager.Instance.GetMissileManager().PickupEnemyMissile(missileType);
+            // A missing missile from the pool skips that shot and does not cancel the others.
+            if (missile == null)
+                continue;
             missile.transform.position = newPos;
             missile.GetComponent<EnemyMissile>().targetDirection = Vector3.down;
             GameManager.Instance.GetSoundManager().PlaySFX(SoundManager.SOUND_EFFECT.FIRE_BALL);

@@ -48,6 +48,7 @@ public class StatusLabelSet : MonoBehaviour {
 
 		expBonus = GameManager.Instance.GetExpManager().GetIncreaseExpRate();
 		expBonusLabel.text = string.Format("{0} %", expBonus * 100.0f);
+		expBonusLabel.color = Color.white;
 
 		remainExpLabel.text = string.Format("{0}/{1}", GameManager.Instance.GetExpManager().GetCurrentExp(),
                                             GameManager.Instance.GetExpManager().GetCurrentExpTable());

@@ -81,6 +81,9 @@ public class WolfBoss : MonsterBase
                 Vector3 targetDirection = GameManager.Instance.GetPlayerPosition() - myTransform.position;
                 targetDirection.Normalize();
                 GameObject shootObj = GameManager.Instance.GetMissileManager().PickupEnemyMissile(MissileManager.ENEMY_MISSILE_TYPE.WOLF_MISSILE);
+                // A missing missile from the pool skips the shot.
+                if (shootObj == null)
+                    return;
                 shootObj.transform.position = myTransform.position;
                 shootObj.GetComponent<EnemyMissile>().targetDirection = targetDirection;
                 GameManager.Instance.GetSoundManager().audioSource.PlayOneShot(attack);
@@ -130,9 +133,9 @@ public class WolfBoss : MonsterBase
                         else
                         {
                             int nShootIdle = Random.Range(0, 2);
-                            // Range(0, 2) returns only 0 or 1, so this branch can never run and
-                            // arrival on a walk always idles.
-                            if (nShootIdle > 1)
+                            // Range(0, 2) returns 0 or 1: arrival on a walk attacks or idles, half
+                            // the time each.
+                            if (nShootIdle > 0)
                             {
                                 AttackPattern();
                             }

@@ -134,6 +134,11 @@ public class ZombiMonster : MonsterBase
     public override void VirtualDestroy()
     {
         base.VirtualDestroy();
+        // A charge doubled the walk's frame rate; the pooled zombie walks at its own again.
+        if (bRuntoPlayer == true)
+        {
+            monster["Walk"].fps = OriginalWalkFps;
+        }
         bRuntoPlayer = false;
         bMoveStop = false;
         CurTime = 0;
@@ -166,8 +171,10 @@ public class ZombiMonster : MonsterBase
         moveSpeed = originalMoveSpeed;
         base.KnockBackEnd();
         bRuntoPlayer = false;
-        // After knockback the zombie starts in a pause, using the last rolled stop time.
+        // After knockback the zombie starts in a pause, using the last rolled stop time, timed
+        // from now.
         bMoveStop = true;
+        CurTime = 0f;
         monster["Walk"].fps = OriginalWalkFps;
     }
     #endregion

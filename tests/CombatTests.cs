@@ -46,6 +46,9 @@ public class CombatTests : GameTest
 		StageClearTests.ShotHitsTheHero();
 		Assert.Equal(4, hero.healthPoint);
 		Assert.Equal(1, TicketTests.LitSprites("HUD/Hearts"));
+		Assert.Equal(0.2f, Time.timeScale);
+		Wait(0.5f);
+		Assert.Equal(1f, Time.timeScale); // the hit's slow motion lasts half a second
 		StageClearTests.ShotHitsTheHero();
 		Assert.Equal(4, hero.healthPoint);
 
@@ -82,13 +85,9 @@ public class CombatTests : GameTest
 
 		LandOnTheHero(Drop.DROP_POWERUP);
 		Wait(0.5f);
-		Dictionary<float, int> shotsByHeight = new Dictionary<float, int>();
-		foreach (GameObject shot in HeroTests.Live("MyMissile"))
-		{
-			float y = (float)System.Math.Round(shot.transform.position.y);
-			shotsByHeight[y] = shotsByHeight.ContainsKey(y) ? shotsByHeight[y] + 1 : 1;
-		}
-		Assert.Contains(2, shotsByHeight.Values);
+		float heroX = Game.GetPlayerPosition().x;
+		Assert.Contains(HeroTests.Live("MyMissile"), shot => shot.transform.position.x < heroX);
+		Assert.Contains(HeroTests.Live("MyMissile"), shot => shot.transform.position.x > heroX);
 
 		LandOnTheHero(Drop.DROP_STAR);
 		Assert.True(Find("Knight(Clone)/StarCollisionBox").activeSelf);

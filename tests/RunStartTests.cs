@@ -4,10 +4,11 @@ using Xunit;
 /// <summary>A run started from the lobby: a ticket spent, the lobby away, the HUD back to a run's start.</summary>
 public class RunStartTests : GameTest
 {
-	/// <summary>A first run, played until the hero falls, and the result panel left for the lobby.</summary>
+	/// <summary>A first run, played until the hero falls (five hearts see it past the giant), and the result panel left for the lobby.</summary>
 	internal static void PlayARunToTheEnd()
 	{
 		StartRun();
+		Game.GetPlayer().healthPoint = 5;
 		for (int i = 0; i < 24 && Game.bGameStart; i++) Wait(5f);
 		Assert.False(Game.bGameStart, "the hero never fell");
 		for (int i = 0; i < 20 && !Shown("ResultPanel/back"); i++) Wait(1f);

@@ -34,7 +34,7 @@ public class SaveLoadTests : GameTest
 		Data.FacebookLikeIt();
 		Data.FirstLogin();
 		Data.SetDailyScore(5000);
-		Data.SaveRegistKiiAccount("kii-user");
+		Data.SaveRegistKiiAccount("kii-user", "kii-password");
 
 		Restart();
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop (not a Unity API): loads a scene built in code, sends Awake,
-// OnEnable, Start, Update, LateUpdate and OnDisable as Unity does, runs coroutines and Invoke, ticks
+// OnEnable, Start, Update, LateUpdate, OnDisable and OnDestroy as Unity does, runs coroutines and Invoke, ticks
 // the built-in components, detects trigger overlaps and destroys objects at the end of a frame.
 // The host and the tests drive it with BeginScene/EndScene/RunFrames.
 using System;
@@ -178,6 +178,7 @@ namespace UnityEngine
 				b.enabledState = false;
 				Messages.Call(b, "OnDisable");
 			}
+			if (b != null && b.awakened) Messages.Call(b, "OnDestroy");
 			component.destroyed = true;
 			component.owner.components.Remove(component);
 		}
