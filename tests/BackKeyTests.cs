@@ -67,6 +67,16 @@ public class BackKeyTests : GameTest
 		Assert.False(Shown("Boost Panel"));
 		Assert.True(Shown("Lobby Panel"));
 		Assert.False(Shown("Popup Panel"));
+
+		// a popup over a panel made after it: the key closes the popup alone, the panel doesn't go back
+		Tap("Lobby Panel/character");
+		Wait(0.5f);
+		Tap("archer/default/buy");
+		Wait(0.5f);
+		Assert.True(Shown("Popup Panel"));
+		Back();
+		Assert.False(Shown("Popup Panel"));
+		Assert.False(Shown("Lobby Panel"));
 	}
 
 	[Fact]

@@ -97,6 +97,20 @@ public class CombatTests : GameTest
 		Assert.Equal(hp, hero.healthPoint);
 	}
 
+	[Fact]
+	public void AMonsterThatRunsIntoTheStarShowsTheStarsDamageOnceInItsSum()
+	{
+		StartRun();
+		Player hero = Game.GetPlayer();
+		hero.healthPoint = 20;
+		Wait(8f); // the first wave's runners are on their way down
+		LandOnTheHero(Drop.DROP_STAR);
+		hero.Pause(); // the hero holds fire: only the star hits
+		string damage = Find("Knight(Clone)/StarCollisionBox").GetComponent<MyMissile>().damagePoint.ToString();
+		for (int frame = 0; frame < 300 && FlowTexts().Count == 0; frame++) Wait(1f / 60f);
+		Assert.Equal(new List<string> { damage, damage }, FlowTexts().FindAll(text => !text.StartsWith("EXP")));
+	}
+
 	// Rules: a magnet, power-up or star drops only once its wait is over (all three wait at a run's start, the star
 	// longest) and each one dropped starts the wait again; coins in a row count a combo, yellow from 10 (coins then worth
 	// 20), red from 99 (rare coins, 50, past it); a coin missed breaks it.

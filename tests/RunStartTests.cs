@@ -48,6 +48,22 @@ public class RunStartTests : GameTest
 	}
 
 	[Fact]
+	public void EachOpeningOfTheBoostPanelShowsTheLoadingTextAgain()
+	{
+		for (int opening = 1; opening <= 2; opening++)
+		{
+			Tap("Lobby Panel/start");
+			Wait(0.5f);
+			Assert.True(Shown("LoadingText/loading"), "no loading text at opening " + opening);
+			Assert.True(Shown("LoadingText/tip"));
+			Assert.StartsWith("Tip: ", Text("LoadingText/tip"));
+			Tap("Boost Panel/back");
+			Wait(0.5f);
+			Assert.False(Shown("LoadingText/loading"));
+		}
+	}
+
+	[Fact]
 	public void WithNoTicketsStartOpensTheTicketStoreAndNoRunBegins()
 	{
 		for (int i = 0; i < 6; i++) Data.DecreasePlayTicket();

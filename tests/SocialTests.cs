@@ -80,6 +80,20 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
+	public void ARivalThatNoRowScoredBelowComesLastWithItsBonus()
+	{
+		Facebook.AddFriendForTest("200", "Ann", 50000);
+		Tap("Lobby Panel/facebook login");
+		Wait(0.2f);
+		int rival = Data.GetRivalScore();
+		Game.writeResultScoreToLeaderBoard(rival + 1);
+		Tap("Lobby Panel/facebook refresh");
+		Wait(0.2f);
+		Assert.Equal(new List<string> { "1 Ann 50,000", "2 Player " + Score(rival + 1), "3 Rival " + Score(rival) }, Rows());
+		Assert.True(RivalBonus().activeInHierarchy);
+	}
+
+	[Fact]
 	public void ALogoutShowsTheLoginButtonAgainAndItLogsInAgain()
 	{
 		Tap("Lobby Panel/facebook login");
@@ -126,10 +140,13 @@ public class SocialTests : GameTest
 		Assert.True(Data.IsRegistKiiAccount("100"));
 		Assert.True(kii.PostScore(5000));
 		Assert.False(kii.PostScore(4000));
+		int earlierAnswers = 0;
+		kii.GetUsersScore(new List<string> { "200" }, list => earlierAnswers++);
 		Hashtable scores = null;
 		kii.GetUsersScore(new List<string> { "100", "200" }, list => scores = list);
 		Assert.Equal(5000, scores["100"]);
 		Assert.Equal(7000, scores["200"]);
+		Assert.Equal(1, earlierAnswers);
 
 		Restart();
 		KiiCloundManager.Instance.Login("100", "Player");
