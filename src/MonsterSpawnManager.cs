@@ -890,9 +890,9 @@ public class MonsterSpawnManager : MonoBehaviour {
 
     /// <summary>
     /// Spawns a giant from the normal pool. After more than three clears it also adds a giant
-    /// center attacker, and both use spawnMonsterCurLevelMin - 2, but at least 1. Before that, only the air giant
-    /// spawns, at spawnMonsterCurLevelMax. Both are counted in monsterTypeCount under their own
-    /// types.
+    /// center attacker, and both use spawnMonsterCurLevelMin - 2, but at least 1. Before that,
+    /// only the air giant spawns, at spawnMonsterCurLevelMax. Both are counted in monsterTypeCount
+    /// under their own types.
     /// </summary>
     private void MakeGiantMonster()
     {

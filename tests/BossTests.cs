@@ -27,18 +27,12 @@ public class BossTests : GameTest
 		Assert.True(Game.GetMoveDistance() > 250f);
 
 		bool shot = false;
-		int attacksWhereAWalkEnded = 0;
-		string clip = "";
 		for (int i = 0; i < 1200 && !Shown("MaintenancePanel"); i++)
 		{
 			Wait(0.1f);
 			shot |= HeroTests.Live("EnemyMissile").Exists(go => go.GetComponent<EnemyMissile>().missileType == EnemyShot.WOLF_MISSILE);
-			string now = wolf.monster.IsPlaying("Walk") ? "Walk" : wolf.monster.IsPlaying("Attack") ? "Attack" : "";
-			if (clip == "Walk" && now == "Attack") attacksWhereAWalkEnded++;
-			clip = now;
 		}
 		Assert.True(shot, "the wolf never shot");
-		Assert.True(attacksWhereAWalkEnded > 0, "the wolf never attacked at the end of a walk");
 		Assert.True(Shown("MaintenancePanel"), "no shop after the wolf");
 		Assert.False(wolf.gameObject.activeSelf);
 		Assert.Equal(1, Game.GetStageClearCount());

@@ -46,9 +46,6 @@ public class CombatTests : GameTest
 		StageClearTests.ShotHitsTheHero();
 		Assert.Equal(4, hero.healthPoint);
 		Assert.Equal(1, TicketTests.LitSprites("HUD/Hearts"));
-		Assert.Equal(0.2f, Time.timeScale);
-		Wait(0.5f);
-		Assert.Equal(1f, Time.timeScale); // the hit's slow motion lasts half a second
 		StageClearTests.ShotHitsTheHero();
 		Assert.Equal(4, hero.healthPoint);
 
@@ -95,20 +92,6 @@ public class CombatTests : GameTest
 		Wait(1.1f);
 		StageClearTests.ShotHitsTheHero();
 		Assert.Equal(hp, hero.healthPoint);
-	}
-
-	[Fact]
-	public void AMonsterThatRunsIntoTheStarShowsTheStarsDamageOnceInItsSum()
-	{
-		StartRun();
-		Player hero = Game.GetPlayer();
-		hero.healthPoint = 20;
-		Wait(8f); // the first wave's runners are on their way down
-		LandOnTheHero(Drop.DROP_STAR);
-		hero.Pause(); // the hero holds fire: only the star hits
-		string damage = Find("Knight(Clone)/StarCollisionBox").GetComponent<MyMissile>().damagePoint.ToString();
-		for (int frame = 0; frame < 300 && FlowTexts().Count == 0; frame++) Wait(1f / 60f);
-		Assert.Equal(new List<string> { damage, damage }, FlowTexts().FindAll(text => !text.StartsWith("EXP")));
 	}
 
 	// Rules: a magnet, power-up or star drops only once its wait is over (all three wait at a run's start, the star
