@@ -133,7 +133,8 @@ public class MonsterBase : MonoBehaviour
 
 		manager = GameManager.Instance.GetMonsterSpawnManager();
 		monster.RegisterColliderTriggerDelegate(OnDamaged);
-		SetLevel (level);
+		if(bGiantMonster == false)
+			SetLevel (level);
 	}
 
 	void Update()

@@ -72,6 +72,17 @@ public class StageClearTests : GameTest
 		Assert.Empty(HeroTests.Live("MyMissile").FindAll(shot => shot.name == "KnightShot0(Clone)" && shot.transform.position.y < Game.GetPlayer().transform.position.y + 100f));
 	}
 
+	[Fact]
+	public void AGiantFromACopyNeverOnTheFieldKeepsItsGiantSizeAndHp()
+	{
+		StartRun();
+		Game.GetMonsterSpawnManager().bossDistanceTable[0] = 0;
+		Wait(0.1f);
+		MonsterBase giant = HeroTests.Live("Monster").Find(m => m.GetComponent<MonsterBase>().monsterType == MonsterBase.MonsterType.BOSS_MONSTER).GetComponent<MonsterBase>();
+		Assert.Equal(2f, giant.transform.localScale.x);
+		Assert.Equal(162, giant.healthPoint);
+	}
+
 	// Rules: prices (at the first boss level: a power-up 135, two 1.8 times that, damage and critical stones 15 % above
 	// the others, all rounded down to 5), a button refused when the coins fall short and sold again while they cover
 	// it, and the heart on offer only below full HP (a second, different stone in its place).
