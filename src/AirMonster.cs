@@ -97,11 +97,11 @@ public class AirMonster : MonsterBase
 		}
 	}
 	
-	Vector3 GetScreenToWoldPoint(Vector3 pos)
+	Vector3 GetScreenToWorldPoint(Vector3 pos)
 	{
-		Vector3 wolrdPos = GameManager.Instance.GetMainCamera().ScreenToWorldPoint(pos);
-		wolrdPos.z = 0;
-		return wolrdPos;
+		Vector3 worldPos = GameManager.Instance.GetMainCamera().ScreenToWorldPoint(pos);
+		worldPos.z = 0;
+		return worldPos;
 	}
 	protected override void OnUpdateEnd ()
 	{
@@ -134,12 +134,12 @@ public class AirMonster : MonsterBase
 			if(Vector3.Angle(nextTargetDelta, targetDirectionDelta) > 30)
 			{
 				targetDirectionDelta = Vector3.zero;
-				myTransform.position = GetScreenToWoldPoint(targetPosition);
+				myTransform.position = GetScreenToWorldPoint(targetPosition);
 			}
 			else
 			{
 				screenPosition = nextScreenPos;
-				myTransform.position = GetScreenToWoldPoint(screenPosition);
+				myTransform.position = GetScreenToWorldPoint(screenPosition);
 			}
 		}
 		// Wait time only advances while parked, so attacks happen only after arriving.

@@ -93,7 +93,7 @@ public class DragonBoss : MonsterBase
 		Debug.Log("Leap_Attack_Move trigger");
 	}
 
-	Vector3 GetScreenToWoldPoint(Vector3 pos)
+	Vector3 GetScreenToWorldPoint(Vector3 pos)
 	{
 		Vector3 world = GameManager.Instance.GetMainCamera().ScreenToWorldPoint(pos);
 		world.z = 0.0f;
@@ -149,17 +149,17 @@ public class DragonBoss : MonsterBase
 		}
 		
 		Vector3 newScreenPosition = screenPosition + targetDirectionDelta * moveSpeed * Time.deltaTime * screenSpeedWeight;
-		Vector3 validateDireciton = targetPosition - newScreenPosition;
-		validateDireciton.Normalize();
+		Vector3 validateDirection = targetPosition - newScreenPosition;
+		validateDirection.Normalize();
 		
 
 		// Overshoot test: once the next step passes the target, the direction back to it flips
 		// about 180°, far above 30°. The boss then snaps onto the target instead of jittering
 		// around it.
-		if (Vector3.Angle(validateDireciton, targetDirectionDelta) > 30.0f)
+		if (Vector3.Angle(validateDirection, targetDirectionDelta) > 30.0f)
 		{
 			targetDirectionDelta = Vector3.zero;
-			myTransform.position = GetScreenToWoldPoint(targetPosition);
+			myTransform.position = GetScreenToWorldPoint(targetPosition);
 			// A leap that arrives waits for its Leap_Attack_End trigger rather than starting a new
 			// pattern.
 			if(!bLeapAttack){
@@ -181,7 +181,7 @@ public class DragonBoss : MonsterBase
 
 		screenPosition = newScreenPosition;
 		
-		myTransform.position = GetScreenToWoldPoint(screenPosition);   
+		myTransform.position = GetScreenToWorldPoint(screenPosition);   
 	}
 
 	/// <summary>

@@ -48,7 +48,7 @@ public class MonsterBase : MonoBehaviour
 	public int expPoint = 5;
 	
 	private int originalHP;
-	private int originalkillScore;
+	private int originalKillScore;
 	private int originalExpPoint;
 
 	private Vector3 originalScale;
@@ -98,7 +98,7 @@ public class MonsterBase : MonoBehaviour
 
 		originalHP = healthPoint;
 		originalExpPoint = expPoint;
-		originalkillScore = killScore;
+		originalKillScore = killScore;
 
 		myTransform = this.transform;
 
@@ -248,7 +248,7 @@ public class MonsterBase : MonoBehaviour
 		// Integer casts truncate each step.
 		healthPoint = originalHP + (int)(originalHP * level * 4.5f);
 		healthPoint += (int)(healthPoint * level * 0.25f); // hp bonus ver.2
-		killScore = originalkillScore + (int)(originalkillScore * level * 4.5f);
+		killScore = originalKillScore + (int)(originalKillScore * level * 4.5f);
 		expPoint = originalExpPoint + (int)(originalExpPoint * level * 4.5f);
 
 		maxHealthPoint = healthPoint;
@@ -284,7 +284,7 @@ public class MonsterBase : MonoBehaviour
 		level = _level;
 		healthPoint = originalHP + (int)(originalHP * level * 4.0f) * 16;
 		healthPoint += (int)(healthPoint * level * 0.25f); // hp bonus ver.2
-		killScore = originalkillScore + (int)(originalkillScore * level * 4.0f) * 20;
+		killScore = originalKillScore + (int)(originalKillScore * level * 4.0f) * 20;
 		expPoint = originalExpPoint + (int)(originalExpPoint * level * 4.0f) * 20;
 		
 		maxHealthPoint = healthPoint;

@@ -24,7 +24,7 @@ public class MonsterSpawnManager : MonoBehaviour {
 
     private int bossLevel = 1;
 
-    private float originaMonsterSpawnInterval;
+    private float originalMonsterSpawnInterval;
 
     private float monsterSpawnCurTime = 0;
 
@@ -114,7 +114,7 @@ public class MonsterSpawnManager : MonoBehaviour {
         bossClearCount = 1;
         stageCount = 0;
 
-        monsterSpawnInterval = originaMonsterSpawnInterval;
+        monsterSpawnInterval = originalMonsterSpawnInterval;
         monsterSpawnCurTime = 0;
 
         totalMonsterCount = 0;
@@ -140,7 +140,7 @@ public class MonsterSpawnManager : MonoBehaviour {
 	void Awake() {
         originalLimitMonsterCount = limitMonsterCount;
 
-        originaMonsterSpawnInterval = monsterSpawnInterval;
+        originalMonsterSpawnInterval = monsterSpawnInterval;
 
         originalHighHpMonsterLimitCount = highHpMonsterLimitCount;
         GameManager.Instance.SetMonsterSpawnManger(this);
@@ -176,14 +176,14 @@ public class MonsterSpawnManager : MonoBehaviour {
     private bool bPatternSpawnMonster = false;
     private MONSTER_SPAWN_PATTERN_TYPE monsterSpawnPatternType;
     private float PatternTargetTime = 0;
-    private float PatterCurTime = 0;
+    private float PatternCurTime = 0;
     private int PatternProcessCount = 0;
     private int curPatternMonsterCount = 0;
     private int maxPatternMonsterCount = 0;
 
     private int zombiRushCount = 1;
     /// <summary>
-    /// Runs the active pattern. Each time PatterCurTime passes PatternTargetTime it pushes one wave
+    /// Runs the active pattern. Each time PatternCurTime passes PatternTargetTime it pushes one wave
     /// of spawn requests onto makeMonsterQueue. It clears bPatternSpawnMonster when the pattern has
     /// no more waves. The first wave fires on the first frame after SetMonsterSpawnPattern, because
     /// that method sets PatternTargetTime to 0.
@@ -195,12 +195,12 @@ public class MonsterSpawnManager : MonoBehaviour {
             return;
         }
 
-        PatterCurTime += Time.deltaTime;
+        PatternCurTime += Time.deltaTime;
 
-        if(PatterCurTime > PatternTargetTime)
+        if(PatternCurTime > PatternTargetTime)
         {
             PatternProcessCount++;
-            PatterCurTime = 0;
+            PatternCurTime = 0;
 
             float section;
 
@@ -413,7 +413,7 @@ public class MonsterSpawnManager : MonoBehaviour {
         bPatternSpawnMonster = true;
         monsterSpawnPatternType = type;
 
-        PatterCurTime = 0;
+        PatternCurTime = 0;
         PatternTargetTime = 0;
         PatternProcessCount = 0;
         curPatternMonsterCount = 0;

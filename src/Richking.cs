@@ -60,9 +60,9 @@ public class Richking : MonsterBase
         // once, ShowWarring finds no free sprite and that strike gets no warning.
         for(int i = 0 ; i < 10 ; ++i)
         {
-            GameObject flasSprite = Instantiate(warringPrefabs) as GameObject;
-            flasSprite.GetComponent<FlashSprite>().VirtualDestroy();
-            flashSpriteList.Add(flasSprite);
+            GameObject flashSprite = Instantiate(warringPrefabs) as GameObject;
+            flashSprite.GetComponent<FlashSprite>().VirtualDestroy();
+            flashSpriteList.Add(flashSprite);
         }
     }
     private void ShowWarring(Vector3 pos  )
@@ -133,7 +133,7 @@ public class Richking : MonsterBase
             GameManager.Instance.GetBlackScreenUI().ShowBlackScreen();
         }
     }
-    private Vector3 GetScreenToWoldPoint(Vector3 pos)
+    private Vector3 GetScreenToWorldPoint(Vector3 pos)
     {
         Vector3 result = GameManager.Instance.GetMainCamera().ScreenToWorldPoint(pos);
         result.z = 0;
@@ -191,14 +191,14 @@ public class Richking : MonsterBase
             if(Vector3.Angle(dir, targetDirectionDelta) > 30f)
             {
                 targetDirectionDelta = Vector3.zero;
-                myTransform.position = GetScreenToWoldPoint(targetPosition);
+                myTransform.position = GetScreenToWorldPoint(targetPosition);
                 NextPattern();
                 Debug.Log("NextPattern End");
             }
             else
             {
                 screenPosition = newMyScreenPos;
-                myTransform.position = GetScreenToWoldPoint(screenPosition);
+                myTransform.position = GetScreenToWorldPoint(screenPosition);
             }
         }
         if(monster.IsPlaying("Attack") == false &&

@@ -89,7 +89,7 @@ public class WolfBoss : MonsterBase
                 GameManager.Instance.GetSoundManager().audioSource.PlayOneShot(attack);
         }
     }
-    private Vector3 GetScreenToWoldPoint(Vector3 pos)
+    private Vector3 GetScreenToWorldPoint(Vector3 pos)
     {
         Vector3 result = GameManager.Instance.GetMainCamera().ScreenToWorldPoint(pos);
         result.z = 0;
