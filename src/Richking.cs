@@ -18,7 +18,7 @@ public class Richking : MonsterBase
     /// Seconds between a strike's warning appearing and the bolt landing; each warning sprite lives
     /// 0.1 s longer so it stays visible until the hit.
     /// </summary>
-    private float WARRING_TIME = 1.5f;
+    private float WARNING_TIME = 1.5f;
     public AudioClip audioAttack;
     public AudioClip audioMagicAttack;
     public AudioClip audioDeath;
@@ -52,12 +52,12 @@ public class Richking : MonsterBase
         magicAttackList = new List<AttackData>();
 
         monster.RegisterUserTriggerDelegate(MonsterTriggerEvent);
-        InitWarringSprite();
+        InitWarningSprite();
     }
-    private void InitWarringSprite()
+    private void InitWarningSprite()
     {
         // Pool of 10 warning sprites, all started hidden. If more than 10 strikes are pending at
-        // once, ShowWarring finds no free sprite and that strike gets no warning.
+        // once, ShowWarning finds no free sprite and that strike gets no warning.
         for(int i = 0 ; i < 10 ; ++i)
         {
             GameObject flashSprite = Instantiate(warringPrefabs) as GameObject;
@@ -65,13 +65,13 @@ public class Richking : MonsterBase
             flashSpriteList.Add(flashSprite);
         }
     }
-    private void ShowWarring(Vector3 pos  )
+    private void ShowWarning(Vector3 pos  )
     {
         foreach(GameObject obj in flashSpriteList)
         {
             if(obj.active == false )
             {
-                obj.GetComponent<FlashSprite>().LifeTime = WARRING_TIME + 0.1f;
+                obj.GetComponent<FlashSprite>().LifeTime = WARNING_TIME + 0.1f;
                 // Moves the sprite 10 units toward the camera so it draws in front of the scene it
                 // marks.
                 pos.z -= 10f;
@@ -125,7 +125,7 @@ public class Richking : MonsterBase
             // warning time.
             data.pos = GameManager.Instance.GetPlayerPosition();
 
-            ShowWarring(data.pos);
+            ShowWarning(data.pos);
 
             magicAttackList.Add(data);
             // The screen stays dark while any strike is pending and is cleared once the list
@@ -218,7 +218,7 @@ public class Richking : MonsterBase
                 data.curTime += Time.deltaTime;
                 magicAttackList[i] = data;
                 //공격순간
-                if (magicAttackList[i].curTime > WARRING_TIME)
+                if (magicAttackList[i].curTime > WARNING_TIME)
                 {
                     // Only y is refreshed to the player's current row, so a scrolled screen still
                     // hits at the player's height while x stays where the warning was shown.

@@ -19,7 +19,7 @@ public class WolfBoss : MonsterBase
     public GameObject shootPerfabs;
     public GameObject warringPerfabs;
 
-    private GameObject warring;
+    private GameObject warning;
 
     private const float FPS_ATTACK = 15f;
     private const float FPS_JUMP = 15f;
