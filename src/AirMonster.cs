@@ -240,14 +240,14 @@ public class AirMonster : MonsterBase
 		}
 		for(int i=0;i<fireCount;i++)
 		{
-			int temp = fireCount % 2;
+			int parity = fireCount % 2;
 			pos.z = -0.2f;
 			Vector3 newPos = pos;
 			
 			// Spreads shots 8 units apart around the monster. With two shots they land at x-4 and
 			// x+4; with three at x-8, x and x+8.
 			int pivot = (int)(fireCount * 0.5f);
-			if(temp == 0)
+			if(parity == 0)
 			{
 				if(pivot > i)
 				{

@@ -156,9 +156,9 @@ public class AproachMonster : MonsterBase
 		// Travel time is distance over speed, and the target moves forward by the scroll covered
 		// in that time. Example: 100 units at speed 50 gives 2 s; at scroll 30 the target moves 60
 		// units.
-		float moveDelta = distanceVec.magnitude / moveSpeed;
+		float moveTime = distanceVec.magnitude / moveSpeed;
 		
-		targetScreenPos.y += moveDelta * GameManager.Instance.GetMainCameraObject().GetscrollSpeed();
+		targetScreenPos.y += moveTime * GameManager.Instance.GetMainCameraObject().GetscrollSpeed();
 		
 		targetPosition = targetScreenPos;
 		
@@ -187,9 +187,9 @@ public class AproachMonster : MonsterBase
 		targetScreenPos.z = 0;
 		
 		Vector3 distanceVec = (targetScreenPos - myTransform.position);
-		float moveDelta = distanceVec.magnitude / moveSpeed;
+		float moveTime = distanceVec.magnitude / moveSpeed;
 		
-		targetScreenPos.y += moveDelta * GameManager.Instance.GetMainCameraObject().GetscrollSpeed();
+		targetScreenPos.y += moveTime * GameManager.Instance.GetMainCameraObject().GetscrollSpeed();
 		
 		targetPosition = targetScreenPos;
 		

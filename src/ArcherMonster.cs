@@ -145,9 +145,9 @@ public class ArcherMonster : MonsterBase
 		targetScreenPos.z = 0;
 		
 		Vector3 distanceVec = (targetScreenPos - myTransform.position);
-		float moveDelta = distanceVec.magnitude / moveSpeed;
+		float moveTime = distanceVec.magnitude / moveSpeed;
 		
-		targetScreenPos.y += moveDelta * GameManager.Instance.GetMainCameraObject().GetscrollSpeed();
+		targetScreenPos.y += moveTime * GameManager.Instance.GetMainCameraObject().GetscrollSpeed();
 		
 		targetPosition = targetScreenPos;
 		
@@ -178,9 +178,9 @@ public class ArcherMonster : MonsterBase
 		targetScreenPos.z = 0;
 		
 		Vector3 distanceVec = (targetScreenPos - myTransform.position);
-		float moveDelta = distanceVec.magnitude / moveSpeed;
+		float moveTime = distanceVec.magnitude / moveSpeed;
 		
-		targetScreenPos.y += moveDelta * GameManager.Instance.GetMainCameraObject().GetscrollSpeed();
+		targetScreenPos.y += moveTime * GameManager.Instance.GetMainCameraObject().GetscrollSpeed();
 		
 		targetPosition = targetScreenPos;
 		

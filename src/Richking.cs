@@ -165,7 +165,7 @@ public class Richking : MonsterBase
 
         // Speed is scaled by screen height (1% per unit of moveSpeed), so the boss crosses the
         // screen in the same time at any resolution.
-        float targetPositionSec = Screen.height * 0.01f;
+        float screenSpeedWeight = Screen.height * 0.01f;
         // A zero direction means the boss has arrived. It is carried up at scroll speed so it
         // holds its place on screen while it attacks.
         if (targetDirectionDelta == Vector3.zero)
@@ -183,7 +183,7 @@ public class Richking : MonsterBase
         }
         else
         {
-            Vector3 newMyScreenPos = screenPosition + targetDirectionDelta * moveSpeed * Time.deltaTime * targetPositionSec;
+            Vector3 newMyScreenPos = screenPosition + targetDirectionDelta * moveSpeed * Time.deltaTime * screenSpeedWeight;
             Vector3 dir = targetPosition - newMyScreenPos;
             dir.Normalize();
             // Arrival test: if the step would overshoot, the direction to the target flips, so the
@@ -339,30 +339,30 @@ public class Richking : MonsterBase
         int nCount = 1;
         for (int i = 0; i < nCount; ++i)
         {
-            int nHalf = nCount % 2;
+            int nParity = nCount % 2;
             Vector3 newPos = pos;
-            int nNewHalf = (int)((float)nCount *0.5);
-            if (nHalf == 0)
+            int nHalf = (int)((float)nCount *0.5);
+            if (nParity == 0)
             {
-                if(nNewHalf > i)
+                if(nHalf > i)
                 {
                     newPos.x -= 25f * (i + 1) - 12.5f;
                 }
                 else
                 {
-                    newPos.x += 25f * ((i + 1) - nNewHalf) - 12.5f;
+                    newPos.x += 25f * ((i + 1) - nHalf) - 12.5f;
                 }
             }
             else
             {
-                if(nNewHalf > i)
+                if(nHalf > i)
                     newPos.x -= 25f * (i + 1);
-                else if(nNewHalf == i)
+                else if(nHalf == i)
                 {
                     //Do Nothing
                 }
                 else
-                    newPos.x += 25f * ((i) - nNewHalf);
+                    newPos.x += 25f * ((i) - nHalf);
             }
             
             
