@@ -76,8 +76,8 @@ public class AirMonster : MonsterBase
 		{
 			// After more than three cleared stages health doubles, waits shorten to 0.1-0.5 s and
 			// the attack plays twice as fast.
-			healthPoint = (int)(healthPoint * 2);
-			maxHealthPoint = (int)(maxHealthPoint * 2);
+			healthPoint = healthPoint * 2;
+			maxHealthPoint = maxHealthPoint * 2;
 			
 			nextTargetMaxWaitTime = 0.5f;
 			nextTargetMinWaitTime = 0.1f;

@@ -578,7 +578,7 @@ public class MonsterBase : MonoBehaviour
 				{
 					damageSum = 0;
 					GameObject obj = GameManager.Instance.GetUISpawnManager().PickUI (UISpawnManager.UI_TYPE.UI_FLOW_TEXT, this.gameObject);
-					damageLabel = obj as GameObject;
+					damageLabel = obj;
 				}
 				
 				GameObject groupLabel = GameManager.Instance.GetUISpawnManager().PickUI (UISpawnManager.UI_TYPE.UI_FLOW_TEXT, myTransform.position);

@@ -594,14 +594,14 @@ public class MonsterSpawnManager : MonoBehaviour {
                     {
                         // PATTERN_MAX_COUNT is excluded, so any of the six real patterns can be
                         // picked.
-                        SetMonsterSpawnPattern((MONSTER_SPAWN_PATTERN_TYPE)UnityEngine.Random.Range((int)0, (int)MONSTER_SPAWN_PATTERN_TYPE.PATTERN_MAX_COUNT));
+                        SetMonsterSpawnPattern((MONSTER_SPAWN_PATTERN_TYPE)UnityEngine.Random.Range(0, (int)MONSTER_SPAWN_PATTERN_TYPE.PATTERN_MAX_COUNT));
                     }
                 }
                 else
                 {
                     if (curMonsterCount <= 1)
                     {
-                        SetMonsterSpawnPattern((MONSTER_SPAWN_PATTERN_TYPE)UnityEngine.Random.Range((int)0, (int)MONSTER_SPAWN_PATTERN_TYPE.PATTERN_MAX_COUNT));
+                        SetMonsterSpawnPattern((MONSTER_SPAWN_PATTERN_TYPE)UnityEngine.Random.Range(0, (int)MONSTER_SPAWN_PATTERN_TYPE.PATTERN_MAX_COUNT));
                     }
                 }
             }

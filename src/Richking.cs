@@ -341,7 +341,7 @@ public class Richking : MonsterBase
         {
             int nParity = nCount % 2;
             Vector3 newPos = pos;
-            int nHalf = (int)((float)nCount *0.5);
+            int nHalf = (int)(nCount *0.5);
             if (nParity == 0)
             {
                 if(nHalf > i)
