@@ -297,8 +297,7 @@ public class AirMonster : MonsterBase
 	
 	void NextTargetPosition()
 	{
-		Vector3 targetPos = new Vector3(Random.Range(Screen.width * 0.05f, Screen.width * 0.95f), Random.Range(Screen.height * 0.9f, Screen.height * 0.825f), 0);
-		targetPosition = targetPos;
+		targetPosition = new Vector3(Random.Range(Screen.width * 0.05f, Screen.width * 0.95f), Random.Range(Screen.height * 0.9f, Screen.height * 0.825f), 0);
 		targetDirectionDelta = targetPosition - screenPosition;
 		targetDirectionDelta.Normalize();
 		

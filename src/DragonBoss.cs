@@ -308,8 +308,7 @@ public class DragonBoss : MonsterBase
 	{
 		// Same random range as OnStart but up to 90% of screen height; reversed bounds are
 		// allowed.
-		Vector3 newTargetPosition = new Vector3(Random.Range(Screen.width * 0.05f, Screen.width * 0.95f), Random.Range(Screen.height * 0.90f, Screen.height * 0.75f), 0.0f);
-		targetPosition = newTargetPosition;
+		targetPosition = new Vector3(Random.Range(Screen.width * 0.05f, Screen.width * 0.95f), Random.Range(Screen.height * 0.90f, Screen.height * 0.75f), 0.0f);
 		targetDirectionDelta = targetPosition - screenPosition;
 		targetDirectionDelta.Normalize();
 		monster.CrossFade("Idle");

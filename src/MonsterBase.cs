@@ -428,8 +428,7 @@ public class MonsterBase : MonoBehaviour
 			if(damageLabel == null)
 			{
 				damageSum = 0;
-				GameObject obj = GameManager.Instance.GetUISpawnManager().PickUI (UISpawnManager.UI_TYPE.UI_FLOW_TEXT, this.gameObject);
-				damageLabel = obj;
+				damageLabel = GameManager.Instance.GetUISpawnManager().PickUI (UISpawnManager.UI_TYPE.UI_FLOW_TEXT, this.gameObject);
 			}
 			bDamageMotion = true;
 			monster.mMeshColor = new Color(1.0f, 0.65f, 0.55f, 1.0f);
@@ -450,8 +449,7 @@ public class MonsterBase : MonoBehaviour
 				if(damageLabel == null)
 				{
 					damageSum = 0;
-					GameObject obj = GameManager.Instance.GetUISpawnManager().PickUI (UISpawnManager.UI_TYPE.UI_FLOW_TEXT, this.gameObject);
-					damageLabel = obj;
+					damageLabel = GameManager.Instance.GetUISpawnManager().PickUI (UISpawnManager.UI_TYPE.UI_FLOW_TEXT, this.gameObject);
 				}
 				
 				if(damageLabel != null)
@@ -577,8 +575,7 @@ public class MonsterBase : MonoBehaviour
 				if(damageLabel == null)
 				{
 					damageSum = 0;
-					GameObject obj = GameManager.Instance.GetUISpawnManager().PickUI (UISpawnManager.UI_TYPE.UI_FLOW_TEXT, this.gameObject);
-					damageLabel = obj;
+					damageLabel = GameManager.Instance.GetUISpawnManager().PickUI (UISpawnManager.UI_TYPE.UI_FLOW_TEXT, this.gameObject);
 				}
 				
 				GameObject groupLabel = GameManager.Instance.GetUISpawnManager().PickUI (UISpawnManager.UI_TYPE.UI_FLOW_TEXT, myTransform.position);

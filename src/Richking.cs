@@ -380,8 +380,7 @@ public class Richking : MonsterBase
     {
         // Random.Range takes the bounds in either order, so y still falls between 65% and 75% of
         // the height.
-        Vector3 newPos = new Vector3(Random.Range(Screen.width * 0.1f, Screen.width * 0.9f), Random.Range(Screen.height * 0.75f, Screen.height * 0.65f), 0);
-        targetPosition = newPos;
+        targetPosition = new Vector3(Random.Range(Screen.width * 0.1f, Screen.width * 0.9f), Random.Range(Screen.height * 0.75f, Screen.height * 0.65f), 0);
 
         targetDirectionDelta = targetPosition - screenPosition;
         targetDirectionDelta.Normalize();

@@ -60,8 +60,6 @@ public class WolfBoss : MonsterBase
             targetPosition.y += time * GameManager.Instance.GetMainCameraObject().GetscrollSpeed();
             targetDirectionDelta = targetPosition - myTransform.position;
             targetDirectionDelta.Normalize();
-            Vector3 targetScreenPosition = GameManager.Instance.GetMainCamera().WorldToScreenPoint(GameManager.Instance.GetPlayerPosition());
-            targetScreenPosition.z = 0;
             
             bJumpMove = true;
             monster.CrossFade("JumpIng");
