@@ -247,7 +247,7 @@ public class MonsterBase : MonoBehaviour
 		// Example with base HP 2 at level 2: 2 + (int)18 = 20, then 20 + (int)(20*2*0.25) = 30.
 		// Integer casts truncate each step.
 		healthPoint = originalHP + (int)(originalHP * level * 4.5f);
-		healthPoint += (int)(healthPoint * level * 0.25f); // hp bonus ver.2
+		healthPoint += (int)(healthPoint * level * 0.25f); // hp bonus
 		killScore = originalKillScore + (int)(originalKillScore * level * 4.5f);
 		expPoint = originalExpPoint + (int)(originalExpPoint * level * 4.5f);
 
@@ -283,7 +283,7 @@ public class MonsterBase : MonoBehaviour
 		
 		level = _level;
 		healthPoint = originalHP + (int)(originalHP * level * 4.0f) * 16;
-		healthPoint += (int)(healthPoint * level * 0.25f); // hp bonus ver.2
+		healthPoint += (int)(healthPoint * level * 0.25f); // hp bonus
 		killScore = originalKillScore + (int)(originalKillScore * level * 4.0f) * 20;
 		expPoint = originalExpPoint + (int)(originalExpPoint * level * 4.0f) * 20;
 		
