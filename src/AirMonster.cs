@@ -277,7 +277,7 @@ public class AirMonster : MonsterBase
 				continue;
 			
 			newMissile.transform.position = newPos;
-			newMissile.GetComponent<EnemyMissile>().targetDirection = new Vector3(0, -1, 0);
+			newMissile.GetComponent<EnemyMissile>().targetDirection = Vector3.down;
 			
 			if(monsterType == MonsterType.BOSS_MONSTER)
 			{

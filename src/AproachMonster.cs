@@ -224,7 +224,7 @@ public class AproachMonster : MonsterBase
 		if(monsterType == MonsterType.BOSS_MONSTER)
 			newMissile.transform.localScale *= 2;
 		// The missile flies straight down; targetDir is worked out but not applied.
-		newMissile.GetComponent<EnemyMissile>().targetDirection = new Vector3(0, -1, 0);
+		newMissile.GetComponent<EnemyMissile>().targetDirection = Vector3.down;
 		
 		iTween.ScaleTo(newMissile, iTween.Hash("scale" ,newMissile.transform.localScale * 1.3f, "time" ,0.1f, "looptype", "pingPong", "easetype","easeOutCirc"));
 		

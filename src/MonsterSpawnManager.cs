@@ -127,7 +127,7 @@ public class MonsterSpawnManager : MonoBehaviour {
 
         highHpMonsterLimitCount = originalHighHpMonsterLimitCount;
 
-        for (int i = 0; i < 6; ++i)
+        for (int i = 0; i < (int)MonsterBase.MonsterType.NUM_MONSTER_TYPE_ALL; ++i)
         {
             monsterTypeCount[i] = 0;
         }
@@ -154,7 +154,7 @@ public class MonsterSpawnManager : MonoBehaviour {
         bossMonsterList = new List<GameObject>();
         makeMonsterQueue = new Queue<makeMonsterParam>();
         
-        monsterTypeCount = new int[6];
+        monsterTypeCount = new int[(int)MonsterBase.MonsterType.NUM_MONSTER_TYPE_ALL];
 
         for (int i = 0; i < 4; ++i)
         {
@@ -706,7 +706,7 @@ public class MonsterSpawnManager : MonoBehaviour {
                 break;
         }
 
-        for(int i = 0; i < 4; ++i)
+        for(int i = 0; i < (int)MonsterBase.MonsterType.NUM_NORMAL_MONSTER; ++i)
         {
             bool InMonster = false;
             foreach (GameObject _ob in loadMonster)
