@@ -46,7 +46,7 @@ public class Player : TextureFunctionMonoBehaviour
 	private UISlicedSprite specialSlicedSprite;
 
 	private bool bMagnet = false;
-	private float originalMangetTime;
+	private float originalMagnetTime;
 	public float magnetTargetTime = 10f;
 
 	private float magnetCurTime = 0f;
@@ -282,7 +282,7 @@ public class Player : TextureFunctionMonoBehaviour
 		
 		int itemUpgrade = DataManager.Instance.GetUpgrade(DataManager.UPGRADE_TYPE.UPGRADE_ITEM);
 	
-		magnetTargetTime = originalMangetTime + itemUpgrade * 1;
+		magnetTargetTime = originalMagnetTime + itemUpgrade * 1;
 		
 		
 		
@@ -404,7 +404,7 @@ public class Player : TextureFunctionMonoBehaviour
 	void Awake()
 	{
 		originalManaGeneration = manaGenerationSpeed;
-		originalMangetTime = magnetTargetTime;
+		originalMagnetTime = magnetTargetTime;
 		originalMaxMana = maxMana;
 		originalSpecialLifeTime	= SpecialLifeTime;
 		
@@ -429,7 +429,7 @@ public class Player : TextureFunctionMonoBehaviour
 		magnetCurTime = 0f;
 		
 		int itemUpgrade = DataManager.Instance.GetUpgrade(DataManager.UPGRADE_TYPE.UPGRADE_ITEM);
-		magnetTargetTime = originalMangetTime + itemUpgrade * 1;
+		magnetTargetTime = originalMagnetTime + itemUpgrade * 1;
 		
 		magnetEffect.Play();
 	}
@@ -536,7 +536,7 @@ public class Player : TextureFunctionMonoBehaviour
 		}
 		else
 		{
-			ColtrolProcess ();
+			ControlProcess ();
 		}
 		
 		
@@ -644,7 +644,7 @@ public class Player : TextureFunctionMonoBehaviour
 	
 
 		
-	private void DevelopColtrolProcess ()
+	private void DevelopControlProcess ()
 	{
 		if (Input.GetKey (KeyCode.RightArrow)) {
 			SetMoveMotion("RWalk");
@@ -708,7 +708,7 @@ public class Player : TextureFunctionMonoBehaviour
 		playerGameObject.CrossFade(name); 
 	}
 	
-	void ColtrolProcess()
+	void ControlProcess()
 	{
 		// 이동
 		if(Input.touchCount > 0)
@@ -1114,7 +1114,7 @@ public class Player : TextureFunctionMonoBehaviour
 	
 	public void IncreaseDamageRate(float damageRate)
 	{
-		shootCircle.GetComponent<ShootCircle>().IncreadDamageRate(damageRate);
+		shootCircle.GetComponent<ShootCircle>().IncreaseDamageRate(damageRate);
 	}
 	
 	public void PowerUp(float time)

@@ -137,7 +137,7 @@ public class ShootCircle : MonoBehaviour
 		return increaseDamageRate;
 	}
 
-	public void IncreadDamageRate(float damageRate)
+	public void IncreaseDamageRate(float damageRate)
 	{
 		increaseDamageRate += damageRate;
 	}
