@@ -268,12 +268,12 @@ public class Player : TextureFunctionMonoBehaviour
 		upgradeMaxManaCount = 0;
 		upgradeSkillDamageCount = 0;
 
-		if((bool)SpecialAttackGaugeBar)
+		if(SpecialAttackGaugeBar)
 		{
 			SpecialAttackGaugeBar.sliderValue = 1;
 			
-			UISlicedSprite slider = SpecialAttackGaugeBar.foreground.GetComponent<UISlicedSprite>();
-			slider.color = Color.blue;
+			UISlicedSprite foregroundSprite = SpecialAttackGaugeBar.foreground.GetComponent<UISlicedSprite>();
+			foregroundSprite.color = Color.blue;
 		}
 		
 		
@@ -470,12 +470,12 @@ public class Player : TextureFunctionMonoBehaviour
 		
 		
 
-		Vector3 minScreenPoint = GameManager.Instance.GetMainCamera().ScreenToWorldPoint(new Vector3(0, 0, 0));
-		screenMinHeightY = minScreenPoint.y - 10;  // 단말기별로 차이점을 주기위해 약간 보정
+		Vector3 screenEdge = GameManager.Instance.GetMainCamera().ScreenToWorldPoint(new Vector3(0, 0, 0));
+		screenMinHeightY = screenEdge.y - 10;  // 단말기별로 차이점을 주기위해 약간 보정
 
-		minScreenPoint = GameManager.Instance.GetMainCamera().ScreenToWorldPoint
+		screenEdge = GameManager.Instance.GetMainCamera().ScreenToWorldPoint
 			(new Vector3(0, Screen.height, 0));
-		screenMaxHeightY = minScreenPoint.y + 10;  // 단말기별로 차이점을 주기위해 약간 보정
+		screenMaxHeightY = screenEdge.y + 10;  // 단말기별로 차이점을 주기위해 약간 보정
 		
 		
 		
@@ -577,7 +577,7 @@ public class Player : TextureFunctionMonoBehaviour
 					for(int childIndex = 0; childIndex < starEffect.transform.childCount; childIndex ++)
 					starEffect.transform.GetChild(childIndex).particleSystem.Stop();
 				}
-				if(starCurTime > 7)
+				if(starCurTime > starTargetTime)
 				{
 					starCollisionBox.SetActiveRecursively(false);
 					starCurTime = 0f;
@@ -962,7 +962,7 @@ public class Player : TextureFunctionMonoBehaviour
 		
 		//  완전 충전 시 대형 효과로 바꿔줌
 		GameObject specialMissile;
-		if(DataManager.Instance.GetCurrentCharacter() == 101) {
+		if(DataManager.Instance.GetCurrentCharacter() == (int)CharacterManager.CHARACTER_SKIN.SKIN_MAGICIAN_1) {
 			if(curMana == maxMana)
 			{
 				specialMissile = GameManager.Instance.GetMissileManager().PickupMySpecialMissile(MissileManager.MY_MISSILE_TYPE.PLAYER_FIREBALL_BIG_BLUE,emitPos);
@@ -1013,7 +1013,7 @@ public class Player : TextureFunctionMonoBehaviour
 		{
 			emitPos.z += 0.1f;
 			GameObject specialMissile;
-			if(DataManager.Instance.GetCurrentCharacter() == 102) {
+			if(DataManager.Instance.GetCurrentCharacter() == (int)CharacterManager.CHARACTER_SKIN.SKIN_ARCHER_1) {
 				specialMissile = GameManager.Instance.GetMissileManager().PickupMySpecialMissile(MissileManager.MY_MISSILE_TYPE.PLAYER_ARROW,emitPos);
 			}
 			else
