@@ -67,7 +67,7 @@ public class MissileManager : MonoBehaviour {
 		for(int i = 0; i < mySpecialMissilePerfabs.Length; ++i)
 		{
 			// Special projectiles get 4 pooled copies each, and the arrow types get 6.
-			int count = 4;
+			int count = MAX_SPECIAL_MISSILE_COUNT;
 			MissileManager.MY_MISSILE_TYPE type = mySpecialMissilePerfabs[i].GetComponent<MyMissile>().missileType;
 						
 			if(type == MissileManager.MY_MISSILE_TYPE.PLAYER_ARROW || type == MissileManager.MY_MISSILE_TYPE.PLAYER_ARROW_BLUE)
@@ -98,36 +98,36 @@ public class MissileManager : MonoBehaviour {
 		InitializeMissile();
 	}
 	
-	public void ChangDefaultMissile(MY_DEFAULT_MISSILE_TYPE type)
+	public void ChangeDefaultMissile(MY_DEFAULT_MISSILE_TYPE type)
 	{
 		// Existing player projectiles are destroyed first, so the list holds only the new class's
 		// set and its indices start at 0.
 		ReleaseDefaultMissile();
 		
-		GameObject[] go = null;
+		GameObject[] prefabs = null;
 		
 		switch(type)
 		{
 		case MY_DEFAULT_MISSILE_TYPE.MISSILE_KNIGHT:
-			go = myMissilePerfabs;		
+			prefabs = myMissilePerfabs;		
 			break;
 				
 		case MY_DEFAULT_MISSILE_TYPE.MISSILE_MAGICIAN:
-			go = magicianMissilePerfabs;		
+			prefabs = magicianMissilePerfabs;		
 			break;
 			
 		case MY_DEFAULT_MISSILE_TYPE.MISSILE_ARCHER:
-			go = archerMissilePerfabs;		
+			prefabs = archerMissilePerfabs;		
 			break;
 		}
 		
 		// Each prefab gets a block of 30 copies in order, so prefab i occupies indices i*30 up to
 		// i*30+29.
-		for(int i = 0; i<go.Length; ++i)
+		for(int i = 0; i<prefabs.Length; ++i)
 		{
 			for(int j = 0; j < MAX_MY_MISSILE_COUNT; ++j)
 			{
-				GameObject newGO = Instantiate(go[i]) as GameObject;
+				GameObject newGO = Instantiate(prefabs[i]) as GameObject;
 				myMissileList.Add(newGO);
 			}	
 		}
@@ -153,7 +153,7 @@ public class MissileManager : MonoBehaviour {
 		if(level >= myMissileList.Count / MAX_MY_MISSILE_COUNT)
 			level = myMissileList.Count / MAX_MY_MISSILE_COUNT - 1;
 		
-		// Level 2 searches indices 60 up to 89, the block that ChangDefaultMissile filled from the
+		// Level 2 searches indices 60 up to 89, the block that ChangeDefaultMissile filled from the
 		// third prefab.
 		int startIndex = level * MAX_MY_MISSILE_COUNT;
 		int endIndex = ( level + 1 ) * MAX_MY_MISSILE_COUNT;

@@ -52,13 +52,13 @@ public class ShootCircle : MonoBehaviour
 		switch(parent.GetComponent<Player>().characterIndex)
 		{
 		case CharacterManager.CHARACTER_INDEX.CHARACTER_KNIGHT:
-			GameManager.Instance.GetMissileManager().ChangDefaultMissile(MissileManager.MY_DEFAULT_MISSILE_TYPE.MISSILE_KNIGHT);
+			GameManager.Instance.GetMissileManager().ChangeDefaultMissile(MissileManager.MY_DEFAULT_MISSILE_TYPE.MISSILE_KNIGHT);
 			break;
 		case CharacterManager.CHARACTER_INDEX.CHARACTER_MAGICIAN:
-			GameManager.Instance.GetMissileManager().ChangDefaultMissile(MissileManager.MY_DEFAULT_MISSILE_TYPE.MISSILE_MAGICIAN);
+			GameManager.Instance.GetMissileManager().ChangeDefaultMissile(MissileManager.MY_DEFAULT_MISSILE_TYPE.MISSILE_MAGICIAN);
 			break;
 		case CharacterManager.CHARACTER_INDEX.CHARACTER_ARCHER:
-			GameManager.Instance.GetMissileManager().ChangDefaultMissile(MissileManager.MY_DEFAULT_MISSILE_TYPE.MISSILE_ARCHER);
+			GameManager.Instance.GetMissileManager().ChangeDefaultMissile(MissileManager.MY_DEFAULT_MISSILE_TYPE.MISSILE_ARCHER);
 			break;
 		}
 	}
