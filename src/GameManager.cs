@@ -161,7 +161,7 @@ public class GameManager : MonoBehaviour
 	{
 		bPause = true;
 		monsterSpawnManager.Pause ();
-		mainCamera.EnalbeSpeedUpProcess (false);
+		mainCamera.EnableSpeedUpProcess (false);
 	}
 
 	public void Resume()
@@ -171,7 +171,7 @@ public class GameManager : MonoBehaviour
 	public void StageClear()
 	{
 		monsterSpawnManager.Pause ();
-		mainCamera.EnalbeSpeedUpProcess (false);
+		mainCamera.EnableSpeedUpProcess (false);
 		maintenancePanel.ShowPanel ();
 		player.Pause ();
 		bPause = true;
@@ -181,7 +181,7 @@ public class GameManager : MonoBehaviour
 	{
 		player.Resume ();
 		monsterSpawnManager.Resume ();
-		mainCamera.EnalbeSpeedUpProcess (true);
+		mainCamera.EnableSpeedUpProcess (true);
 		bPause = false;
 	}
 
@@ -234,12 +234,12 @@ public class GameManager : MonoBehaviour
 		
 		if (bGameStart && distanceLabel && !bPause)
 		{
-			float tmpMove = Time.deltaTime * mainCamera.GetscrollSpeed();
-			moveDistanceTotal += tmpMove;
+			float moveDelta = Time.deltaTime * mainCamera.GetscrollSpeed();
+			moveDistanceTotal += moveDelta;
 			distanceLabel.text = string.Format("{0:F1}m", (moveDistanceTotal * 0.1f));
 			
 			//거리점수
-			AddScore((int)(tmpMove * 0.1f * 50));
+			AddScore((int)(moveDelta * 0.1f * 50));
 			
 			if (statisticsManager.GetCurrentSkillCount() == 0)
 			{

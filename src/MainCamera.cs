@@ -45,7 +45,7 @@ public class MainCamera : MonoBehaviour {
 		MoveSpeedUpCurTime = 0.0f;
 	}
 
-	public void EnalbeSpeedUpProcess(bool enable)
+	public void EnableSpeedUpProcess(bool enable)
 	{
 		bIncreaseSpeed = enable;
 	}
