@@ -69,18 +69,18 @@ public class MyMissile : MonoBehaviour {
 	
 	void CheckCameraRect()
 	{
-			bool bDestory = false;
+			bool bOffScreen = false;
 
 			if( transform.position.y >= GameManager.Instance.GetMainCameraObject().screenMaxHeightY)
 			{
-				bDestory = true;
+				bOffScreen = true;
 			}
 			else if( transform.position.y <= GameManager.Instance.GetMainCameraObject().screenMinHeightY)
 			{
-				bDestory = true;
+				bOffScreen = true;
 			}
 			
-			if( bDestory )
+			if( bOffScreen )
 			{
 				// A piercing missile is not deactivated off screen; only its BoxCollider is turned
 				// off, and VirtualCreate turns it back on.
@@ -297,21 +297,21 @@ public class MyMissile : MonoBehaviour {
 			// front.
 			pos.z -= collision_count;
 			pos.y -= 5;
-			GameObject obj = GameManager.Instance.GetUISpawnManager().PickUI(UISpawnManager.UI_TYPE.UI_FLOW_TEXT, pos);
-			if( obj == null )
+			GameObject flowObject = GameManager.Instance.GetUISpawnManager().PickUI(UISpawnManager.UI_TYPE.UI_FLOW_TEXT, pos);
+			if( flowObject == null )
 			{
 				return;
 			}
 
-			FlowText flowText = obj.GetComponent<FlowText>();
+			FlowText flowText = flowObject.GetComponent<FlowText>();
 			
 			flowText.Text = string.Format("MultiHit{0}",collision_count);
 			flowText.TextColor	= new Color(1f,0.3f,0.2f);
-			Vector3 Size = flowText.Size;
+			Vector3 size = flowText.Size;
 			flowText.SetEffectText(UILabel.Effect.Outline);
 			// Text grows 10% per hit from 80%, e.g. the third hit gives 1.1 times the base size.
-			Size *= (float)(0.8f+(float)(collision_count*0.1f));
-			flowText.Size = Size;
+			size *= 0.8f+collision_count*0.1f;
+			flowText.Size = size;
 			
 
 		}
