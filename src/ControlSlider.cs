@@ -17,7 +17,7 @@ public class ControlSlider : MonoBehaviour {
 	/// </summary>
 	void OnSliderChange(float val)
 	{
-		byte value = (byte)(1 + (int)((float)val * 4f));
+		byte value = (byte)(1 + (int)(val * 4f));
 		DataManager.Instance.SetControlSpeed(value);
 	}
 	

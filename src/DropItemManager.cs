@@ -252,7 +252,6 @@ public class DropItemManager : MonoBehaviour
 	{
 		foreach(GameObject go in this.dropItemList)
 		{
-			DropItem item = go.GetComponent<DropItem>();
 			if(go.active==true)
 			{
 				return true;				
