@@ -50,8 +50,8 @@ public class ExpManager : MonoBehaviour
 		worldPos.z = 0;
 		Vector3 viewportPos = curCam.WorldToViewportPoint(worldPos);
 			
-		Camera UICamera = NGUITools.FindCameraForLayer(this.gameObject.layer);
-		viewportPos = UICamera.ViewportToWorldPoint(viewportPos);
+		Camera uiCamera = NGUITools.FindCameraForLayer(this.gameObject.layer);
+		viewportPos = uiCamera.ViewportToWorldPoint(viewportPos);
 		viewportPos.z = 0.0f;
 		this.transform.position = viewportPos;
 		

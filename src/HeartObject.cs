@@ -22,20 +22,20 @@ public class HeartObject : MonoBehaviour {
 
 		for( int i = 0; i < MAX_HP_COUNT ; ++ i )
 		{
-			GameObject ob = Instantiate( heart_Prefabs ) as GameObject;
-			Vector3 originScale = ob.transform.localScale;
-			ob.transform.parent = transform;
-			ob.transform.localScale = originScale;
+			GameObject heart = Instantiate( heart_Prefabs ) as GameObject;
+			Vector3 originScale = heart.transform.localScale;
+			heart.transform.parent = transform;
+			heart.transform.localScale = originScale;
 			// Each heart sits one prefab width plus 3 units to the right of the last; with width
 			// 20, heart 2 is at 46.
 			Vector3 newpos = Vector3.right *  originScale.x * i;
 			newpos.x += 3f*i; 
-			ob.transform.localPosition = newpos;
+			heart.transform.localPosition = newpos;
 			// Hearts start hidden until Reset shows the first max HP of them.
-			ob.GetComponent<UISprite>().alpha = 0;
+			heart.GetComponent<UISprite>().alpha = 0;
 			
 			
-			heart_list.Add( ob ) ; 
+			heart_list.Add( heart ) ; 
 		}
 	}
 	
