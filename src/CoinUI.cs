@@ -3,9 +3,9 @@ using UnityEngine;
 public class CoinUI : MonoBehaviour {
 
 	// Use this for initialization
-	UILabel _labal;
+	UILabel _label;
 	void Start () {
-		_labal = GetComponent<UILabel>();
+		_label = GetComponent<UILabel>();
 	}
 
 	// Update is called once per frame

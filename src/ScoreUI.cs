@@ -1,13 +1,13 @@
 using UnityEngine;
 
 public class ScoreUI : MonoBehaviour {
-	private UILabel	_labal; 
+	private UILabel	_label; 
 	
 	// Use this for initialization
 	void Start () {
-		_labal = GetComponent<UILabel>();
+		_label = GetComponent<UILabel>();
 		// Registers this label with GameManager for score display.
-		GameManager.Instance.SetScoreUILabel(_labal);
+		GameManager.Instance.SetScoreUILabel(_label);
 	}
 	
 	// Update is called once per frame

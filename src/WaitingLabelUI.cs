@@ -1,13 +1,13 @@
 using UnityEngine;
 
 public class WaitingLabelUI : MonoBehaviour {
-	private UILabel	_lable;
+	private UILabel	_label;
 	private float	curTime = 0;
 	private int		dotCount = 0;
 	// Use this for initialization
 	void Start () {
-		_lable	= GetComponent<UILabel>();
-		_lable.text = "Waiting..";
+		_label	= GetComponent<UILabel>();
+		_label.text = "Waiting..";
 	}
 	
 	// Update is called once per frame
@@ -19,12 +19,12 @@ public class WaitingLabelUI : MonoBehaviour {
 		if(curTime >0.5f)
 		{
 			curTime	= 0;
-			_lable.text += ".";
+			_label.text += ".";
 			dotCount++;
 			if(dotCount > 3)
 			{
 				dotCount = 0;
-				_lable.text = "Waiting..";	
+				_label.text = "Waiting..";	
 			}
 		}
 		
