@@ -30,9 +30,9 @@ public class ResultPanel : MonoBehaviour {
 	private float curTime;
 	private float TargetTime = 3;
 	
-	private bool bOne;
-	private bool bTwo;
-	private bool bThree;
+	private bool bDistanceCounted;
+	private bool bCrystalCounted;
+	private bool bScoreCounted;
 
 	private bool bAllAnimationEnd;
 	
@@ -121,21 +121,21 @@ public class ResultPanel : MonoBehaviour {
 			if(distance > targetDistance)
 			{
 				distance = targetDistance;
-				bOne = true;
+				bDistanceCounted = true;
 			}
 			
-			if(bOne)
+			if(bDistanceCounted)
 			{
 				crystal += Time.deltaTime * increaseScoreSpeed * 0.1f;
 				
 				if(crystal > targetCrystal)
 				{
-					bTwo = true;
+					bCrystalCounted = true;
 					crystal = targetCrystal;
 				}
 			}
 			
-			if(bTwo && bObjectiveShow )
+			if(bCrystalCounted && bObjectiveShow )
 			{
 				if(bAllAnimationEnd)
 				{
@@ -150,17 +150,17 @@ public class ResultPanel : MonoBehaviour {
 				{
 					score = targetScore;
 					
-					if(bThree == false && bObjectiveShow)
+					if(bScoreCounted == false && bObjectiveShow)
 					{
 						if(multiply!=0)
 	                        multiplyObject.animation.Play("scaleUpAndDown");
 						
-						bThree = true;
+						bScoreCounted = true;
 					}
 				}
 			}
 			
-			if(bThree && !multiplyObject.animation.IsPlaying("scaleUpAndDown") && !bAllAnimationEnd)
+			if(bScoreCounted && !multiplyObject.animation.IsPlaying("scaleUpAndDown") && !bAllAnimationEnd)
 			{
 				// Runs once, because bAllAnimationEnd is set. Example: base 10000 with multiply
 				// 0.05 gives 10500, and the score keeps counting up to it.
@@ -276,9 +276,9 @@ public class ResultPanel : MonoBehaviour {
         DataManager.Instance.AddCrystalCount((int)targetCrystal);
         score = targetScore;
 		
-		bOne = false;
-		bTwo = false;
-		bThree = false;
+		bDistanceCounted = false;
+		bCrystalCounted = false;
+		bScoreCounted = false;
 		bAllAnimationEnd = false;
 		
 		bBackMain = false;
