@@ -4,7 +4,7 @@ public class MainObjectivePanel : MonoBehaviour
 {
 	public ObjectivePanel totalObjectivePanel;
     private float curTime;
-    private bool bRepositon;
+    private bool bRepositioned;
     public enum OBJECTIVE_TYPE
     {
 		TOTAL_OBJECTIVE,
@@ -26,7 +26,7 @@ public class MainObjectivePanel : MonoBehaviour
     {
         // The grid is repositioned and the scroll reset once, 0.5 s after showing, so items added
         // this frame are laid out first.
-        if (!bRepositon)
+        if (!bRepositioned)
         {
             curTime += Time.deltaTime;
             if (curTime > 0.5f)
@@ -34,7 +34,7 @@ public class MainObjectivePanel : MonoBehaviour
                 curTime = 0;
                 totalObjectivePanel.transform.FindChild("uigrid").GetComponent<UIGrid>().Reposition();
                 totalObjectivePanel.GetComponent<UIDraggablePanel>().ResetPosition();
-                bRepositon = true;
+                bRepositioned = true;
             }
         }
     }
@@ -82,7 +82,7 @@ public class MainObjectivePanel : MonoBehaviour
                 break;
         }
         curTime = 0;
-        bRepositon = false;
+        bRepositioned = false;
     }
 	/// <summary>
 	/// Each activation rebuilds the panel as the total view.

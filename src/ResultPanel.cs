@@ -55,8 +55,8 @@ public class ResultPanel : MonoBehaviour {
 	private float objectiveAniCurTime = 0;
 	private float objectiveAniTargetTime = 0.25f;
 	
-	private int objecitveLastIndex;
-	private int objecitveAddCount;
+	private int objectiveLastIndex;
+	private int objectiveAddCount;
 	public GameObject noneCompleteLabel;
 
 	void Update () 
@@ -80,7 +80,7 @@ public class ResultPanel : MonoBehaviour {
 					{
 						// Each tick adds only the first cleared objective after the last one
 						// shown, then stops. Each one adds 1% to the shown multiplier.
-						if(list[i].bClear && objecitveLastIndex < i)
+						if(list[i].bClear && objectiveLastIndex < i)
 						{
 
 							objectivePanel.AddObjectiveItem(list[i].title, list[i].desc, true, 1.2f);
@@ -88,21 +88,21 @@ public class ResultPanel : MonoBehaviour {
 							multiply += 0.01f;
 							multiplyLabel.text = string.Format("+{0:F0}%", multiply * 100);
 							
-							objecitveLastIndex = i;
+							objectiveLastIndex = i;
 							
 							if(objectivePanel.GetComponent<UIDraggablePanel>().shouldMoveVertically)
 							{
 								objectivePanel.GetComponent<UIDraggablePanel>().SetDragAmount(0, 1, false);
 							}
 							
-							objecitveAddCount++;
+							objectiveAddCount++;
 							
 							break;
 						}
 						else if(i>=list.Length-1)
 						{
 								bObjectiveShow = true;
-								if(objecitveAddCount == 0)
+								if(objectiveAddCount == 0)
 									noneCompleteLabel.SetActiveRecursively(true);
 						}
 					}
@@ -226,8 +226,8 @@ public class ResultPanel : MonoBehaviour {
 		score = 0;
 		
 		noneCompleteLabel.SetActiveRecursively(false);
-		objecitveLastIndex = 0;
-		objecitveAddCount = 0;
+		objectiveLastIndex = 0;
+		objectiveAddCount = 0;
 		
 		targetDistance = GameManager.Instance.GetMoveDistance();
 		
@@ -287,7 +287,7 @@ public class ResultPanel : MonoBehaviour {
 		bObjectiveShow = false;
 		
 		// Overrides the 0 set above so the objective at index 0 passes the "lastIndex < i" check.
-		objecitveLastIndex = -1;
+		objectiveLastIndex = -1;
 		GameManager.Instance.GetStatisticsManager().ResultUpdateObjective();
 		objectivePanel.ClearItem();
 
