@@ -27,7 +27,7 @@ public class PauseButton : MonoBehaviour {
 	/// <summary>
 	/// The app going to the background also pauses a running game.
 	/// </summary>
-	void OnApplicationPause( bool _enable )
+	void OnApplicationPause( bool pauseStatus )
 	{
 		if( GameManager.Instance.bGameStart )
 		{

@@ -48,7 +48,7 @@ public class TutorialPanel : MonoBehaviour {
 		_panelBack = GetComponent<PanelBack>();
 		bInit = false;
 	}
-	void UpdateCheckBox(GameObject _ob)
+	void UpdateCheckBox(GameObject checkbox)
 	{
 		transform.FindChild("Checkbox 1").GetComponent<UICheckbox>().isChecked = false;
 		transform.FindChild("Checkbox 2").GetComponent<UICheckbox>().isChecked = false;
@@ -63,11 +63,11 @@ public class TutorialPanel : MonoBehaviour {
 		transform.FindChild("page 5").gameObject.SetActiveRecursively(false);
 
 
-		_ob.GetComponent<UICheckbox>().isChecked = true;
-		_ob.GetComponent<UIButtonActivate>().target.SetActiveRecursively(true);
+		checkbox.GetComponent<UICheckbox>().isChecked = true;
+		checkbox.GetComponent<UIButtonActivate>().target.SetActiveRecursively(true);
 
 
-		switch(_ob.name)
+		switch(checkbox.name)
 		{
 		case "Checkbox 1":
 			current_page = 1;
@@ -103,7 +103,7 @@ public class TutorialPanel : MonoBehaviour {
 	}
 
 
-	void NextPage(GameObject _ob)
+	void NextPage(GameObject nextButton)
 	{
 		if(current_page == 5)
 		{
@@ -121,11 +121,11 @@ public class TutorialPanel : MonoBehaviour {
 		{
 			if(bReadyToGame)
 			{
-				_ob.transform.FindChild("Label").GetComponent<UILabel>().text = "START";
+				nextButton.transform.FindChild("Label").GetComponent<UILabel>().text = "START";
 			}
 			else
 			{
-				_ob.transform.FindChild("Label").GetComponent<UILabel>().text = "CLOSE";
+				nextButton.transform.FindChild("Label").GetComponent<UILabel>().text = "CLOSE";
 			}
 		}
 
