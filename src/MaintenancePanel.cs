@@ -22,15 +22,15 @@ public class MaintenancePanel : MonoBehaviour
 	{
 		gameObject.SetActiveRecursively( false );
 
-		foreach( BuyButton BuyButton in buyButtonArray )
+		foreach( BuyButton buyButton in buyButtonArray )
 		{
-			switch( BuyButton.button_type )
+			switch( buyButton.button_type )
 			{
-				case BuyButton.INGAME_ITEM.MISSILE_1UP: BuyButton.buyCost = costPowerUp; break;
-				case BuyButton.INGAME_ITEM.MISSILE_2UP: 	BuyButton.buyCost = (int)( costPowerUp * 2.0f - costPowerUp*0.2f );	break;
-				case BuyButton.INGAME_ITEM.RECOVERY_HP: 	BuyButton.buyCost = costHeart;				break;
-				case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_DAMAGE: case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_CRITICAL: BuyButton.buyCost = (int)( magicUp + magicUp*0.15f ); break;
-				case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_MANA: case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_MANA_RECOVERY: case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_EXP: BuyButton.buyCost = magicUp; break;
+				case BuyButton.INGAME_ITEM.MISSILE_1UP: buyButton.buyCost = costPowerUp; break;
+				case BuyButton.INGAME_ITEM.MISSILE_2UP: 	buyButton.buyCost = (int)( costPowerUp * 2.0f - costPowerUp*0.2f );	break;
+				case BuyButton.INGAME_ITEM.RECOVERY_HP: 	buyButton.buyCost = costHeart;				break;
+				case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_DAMAGE: case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_CRITICAL: buyButton.buyCost = (int)( magicUp + magicUp*0.15f ); break;
+				case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_MANA: case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_MANA_RECOVERY: case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_EXP: buyButton.buyCost = magicUp; break;
 			}	
 		}
 	}
@@ -50,13 +50,13 @@ public class MaintenancePanel : MonoBehaviour
 		targetCoinCount = curCoinCount;
 		crystalCountLabel.text = curCoinCount.ToString();
 
-		BuyButton.INGAME_ITEM b = magicStoneItem.ChangeItem();
+		BuyButton.INGAME_ITEM firstItem = magicStoneItem.ChangeItem();
 
 		if( GameManager.Instance.GetPlayer().IsMaxHp() || GameManager.Instance.GetPlayer().IsRecoveryHp() ) // 최대체력이거나 회복중인경우
 		{
 			HeartItem.SetActive( false );
 			magicStoneItem2.gameObject.SetActive( true );
-			magicStoneItem2.ChangeItem( b );
+			magicStoneItem2.ChangeItem( firstItem );
 		}
 		else
 		{
@@ -65,40 +65,40 @@ public class MaintenancePanel : MonoBehaviour
 		}
 
 		// Boss level 2 or below gives zero or a negative step, so prices can drop below base; the
-		// step is capped at 8. Example: boss level 6 gives sum 4, power-up cost costPowerUp + 60,
+		// step is capped at 8. Example: boss level 6 gives step 4, power-up cost costPowerUp + 60,
 		// magic cost magicUp + 20.
-		int sum = GameManager.Instance.GetMonsterSpawnManager().GetBossLevel()-2;
-		if( sum > 8 )
+		int step = GameManager.Instance.GetMonsterSpawnManager().GetBossLevel()-2;
+		if( step > 8 )
 		{
-			sum = 8;
+			step = 8;
 		}
-		int costpower = costPowerUp + (sum * 15);
-		int costmagic = magicUp + (sum * 5);
+		int costpower = costPowerUp + (step * 15);
+		int costmagic = magicUp + (step * 5);
 
-		foreach( BuyButton BuyButton in buyButtonArray )
+		foreach( BuyButton buyButton in buyButtonArray )
 		{
-			switch( BuyButton.button_type )
+			switch( buyButton.button_type )
 			{
-				case BuyButton.INGAME_ITEM.MISSILE_1UP: BuyButton.buyCost = costpower; break;
+				case BuyButton.INGAME_ITEM.MISSILE_1UP: buyButton.buyCost = costpower; break;
 				// Two power-ups cost 1.8 times one. Example: costpower 100 gives 180.
-				case BuyButton.INGAME_ITEM.MISSILE_2UP: 	BuyButton.buyCost = (int)( costpower * 2 - costpower*0.2f );	break;
-				case BuyButton.INGAME_ITEM.RECOVERY_HP: 	BuyButton.buyCost = costHeart;				break;
+				case BuyButton.INGAME_ITEM.MISSILE_2UP: 	buyButton.buyCost = (int)( costpower * 2 - costpower*0.2f );	break;
+				case BuyButton.INGAME_ITEM.RECOVERY_HP: 	buyButton.buyCost = costHeart;				break;
 				// Damage and critical upgrades cost 15% more than the other magic upgrades.
 				// Example: costmagic 40 gives 46.
-				case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_DAMAGE: case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_CRITICAL: BuyButton.buyCost = (int)( costmagic + costmagic*0.15f ); break;
-				case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_MANA: case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_MANA_RECOVERY: case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_EXP: BuyButton.buyCost = (int)(costmagic); break;
+				case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_DAMAGE: case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_CRITICAL: buyButton.buyCost = (int)( costmagic + costmagic*0.15f ); break;
+				case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_MANA: case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_MANA_RECOVERY: case BuyButton.INGAME_ITEM.MAGIC_UPGRADE_EXP: buyButton.buyCost = costmagic; break;
 			}
 
 			// Prices are rounded down to a multiple of 5. Example: 46 becomes 45.
-			int remain = BuyButton.buyCost % 5;
-			BuyButton.buyCost -= remain;
+			int remain = buyButton.buyCost % 5;
+			buyButton.buyCost -= remain;
 		}
 
-		foreach( BuyButton BuyButton in buyButtonArray )
+		foreach( BuyButton buyButton in buyButtonArray )
 		{
 			// Initialised after all prices are set, so each button is checked against its final
 			// cost.
-			BuyButton.InitButton( (int)targetCoinCount );
+			buyButton.InitButton( (int)targetCoinCount );
 		}
 
 		GameManager.Instance.GetBlackScreenUI().ShowBlackScreen();
@@ -145,7 +145,7 @@ public class MaintenancePanel : MonoBehaviour
 		}
 
 		// 스킵버튼		
-		if( GameManager.Instance.GetMonsterSpawnManager().IsInitializeMonster() == (bool)true &&
+		if( GameManager.Instance.GetMonsterSpawnManager().IsInitializeMonster() == true &&
 			skipButtonObject.active == false )
 		{
 			skipButtonObject.SetActiveRecursively( true );
@@ -178,11 +178,11 @@ public class MaintenancePanel : MonoBehaviour
 		GameManager.Instance.GetCoinManager().DecreaseCoin( _cost );
 		GameManager.Instance.GetStatisticsManager().AddShopUseMoney( _cost );
 
-		foreach( BuyButton BuyButton in buyButtonArray )
+		foreach( BuyButton buyButton in buyButtonArray )
 		{
 			// Buttons are checked again against the lowered balance so items now out of reach
 			// update.
-			BuyButton.ResetButton( (int)targetCoinCount );
+			buyButton.ResetButton( (int)targetCoinCount );
 		}
 
 		statusLabelSet.ChangeCheck();
