@@ -12,8 +12,8 @@ public class PlayTicketObject : MonoBehaviour {
 	
 	List<GameObject> heart_list;
 	
-	int max_hp ; 
-	int cur_hp ; 
+	int max_ticket ; 
+	int cur_ticket ; 
 	
 	
 	public UILabel timeLabel; 
@@ -84,16 +84,16 @@ public class PlayTicketObject : MonoBehaviour {
 	/// <summary>
 	/// Lit slots are the owned tickets and dimmed slots are missing ones; negative counts become 0.
 	/// </summary>
-	public void Reset( int _maxHp )
+	public void Reset( int _ticketCount )
 	{
-		if( _maxHp < 0 )
+		if( _ticketCount < 0 )
 		{
-			_maxHp = 0 ; 
+			_ticketCount = 0 ; 
 		}
 		
-		Debug.Log( _maxHp ) ; 
-		max_hp = _maxHp ; 
-		cur_hp = max_hp; 
+		Debug.Log( _ticketCount ) ; 
+		max_ticket = _ticketCount ; 
+		cur_ticket = max_ticket; 
 		
 		if( null == heart_list )
 		{
@@ -110,7 +110,7 @@ public class PlayTicketObject : MonoBehaviour {
 		}
 		
 		// Dims from the last slot down; with 4 tickets slots 6 and 5 are dimmed.
-		for( int i = MAX_TICKET_COUNT; i > max_hp ; -- i )
+		for( int i = MAX_TICKET_COUNT; i > max_ticket ; -- i )
 		{
 			heart_list[i-1].GetComponent<UISprite>().alpha = 0.3f ;	
 		}
@@ -118,29 +118,29 @@ public class PlayTicketObject : MonoBehaviour {
 	
 	public void DecreaseHp()
 	{
-		Debug.Log( cur_hp ); 
-		// Needs cur_hp of at least 1; it decrements, then dims that slot. A count still above
+		Debug.Log( cur_ticket ); 
+		// Needs cur_ticket of at least 1; it decrements, then dims that slot. A count still above
 		// the six slots only shrinks the "+n" surplus, so no slot dims.
-		if( -- cur_hp < MAX_TICKET_COUNT )
+		if( -- cur_ticket < MAX_TICKET_COUNT )
 		{
-			heart_list[ cur_hp ].GetComponent<UISprite>().alpha = 0.3f ;
+			heart_list[ cur_ticket ].GetComponent<UISprite>().alpha = 0.3f ;
 		}
 	}
 	
 	public void recoveryHp()
 	{
-		if( max_hp <= cur_hp )
+		if( max_ticket <= cur_ticket )
 		{
 			Debug.Log( "hp is full" );
 			return;	
 		}
 		
 		
-		// Lights slot cur_hp, then advances it; above the six slots there is no slot to light.
-		if( cur_hp < MAX_TICKET_COUNT )
+		// Lights slot cur_ticket, then advances it; above the six slots there is no slot to light.
+		if( cur_ticket < MAX_TICKET_COUNT )
 		{
-			heart_list[cur_hp].GetComponent<UISprite>().alpha = 1 ;
+			heart_list[cur_ticket].GetComponent<UISprite>().alpha = 1 ;
 		}
-		cur_hp++;
+		cur_ticket++;
 	}
 }
