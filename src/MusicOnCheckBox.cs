@@ -25,7 +25,7 @@ public class MusicOnCheckBox : MonoBehaviour {
 		
 		DataManager.Instance.SetMusic( _enable ); 
 		
-		if( (bool)GameManager.Instance.GetSoundManager() )
+		if( GameManager.Instance.GetSoundManager() )
 		{
 			GameManager.Instance.GetSoundManager().SetMusic(_enable);
 		}

@@ -70,20 +70,20 @@ public class PanelBack : MonoBehaviour {
 	/// </summary>
 	public void BackPanel()
 	{	
-		bool bFlag = false;
+		bool bPressed = false;
 		
-		if( (bool)_button && _button.gameObject.active )
+		if( _button && _button.gameObject.active )
 		{
 			_button.SendMessage( "OnClick" );
-			bFlag = true;
+			bPressed = true;
 		}
-		if( (bool)_imageButton && _imageButton.gameObject.active )
+		if( _imageButton && _imageButton.gameObject.active )
 		{
 			_imageButton.SendMessage( "OnClick" );
-			bFlag = true;
+			bPressed = true;
 		} 
 		
-		if( false == bFlag && false == (bool)transform.FindChild("back") )
+		if( false == bPressed && false == (bool)transform.FindChild("back") )
 		{
 			gameObject.SetActiveRecursively( false ) ; 	
 		}
@@ -104,7 +104,7 @@ public class PanelBack : MonoBehaviour {
 			return; 
 		}
 		
-		if( (bool)GameManager.Instance.GetStoreConnectPanel() )
+		if( GameManager.Instance.GetStoreConnectPanel() )
 			GameManager.Instance.GetStoreConnectPanel().ParentPanel( gameObject ); 
 	}
 	

@@ -113,7 +113,7 @@ public class PopupPanel : MonoBehaviour
 		animation[ "appear" ].time = 0.0f;			
 		animation.Stop();
 		animation.Play( "appear" );	
-		if( (bool)GetComponent<ActiveAnimation>() )
+		if( GetComponent<ActiveAnimation>() )
 		{
 			GetComponent<ActiveAnimation>().enabled = true;
 		}
