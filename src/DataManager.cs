@@ -378,8 +378,8 @@ public class DataManager : MonoBehaviour
 	public void SkinUnlock(CharacterManager.CHARACTER_SKIN index)
 	{
 		characterUnlockData.Add((byte)index);
-		foreach(byte index2 in characterUnlockData)
-			Debug.Log (index2);
+		foreach(byte unlocked in characterUnlockData)
+			Debug.Log (unlocked);
 		ES2.Save<byte>(characterUnlockData, DataManager.USER_FILE_NAME, GetES2setting("character_list"));
 	}
 
@@ -582,7 +582,7 @@ public class DataManager : MonoBehaviour
             // Saves holding fewer entries than UPGRADE_COUNT (7) are copied into the array zeroed
             // in Awake, so upgrade types added later start at grade 0. A save with 7 or more
             // entries replaces the array as it is.
-            if (loadData.Length < 7)
+            if (loadData.Length < (int)UPGRADE_TYPE.UPGRADE_COUNT)
             {
                 for (int i = 0; i < loadData.Length; i++)
                 {
@@ -598,7 +598,7 @@ public class DataManager : MonoBehaviour
             int version = ES2.Load<int>(ARCHER_FILE_NAME, GetES2setting("version"));
             byte[] loadData = ES2.LoadArray<byte>(ARCHER_FILE_NAME, GetES2setting("upgradeData"));
 
-            if (loadData.Length < 7)
+            if (loadData.Length < (int)UPGRADE_TYPE.UPGRADE_COUNT)
             {
                 for (int i = 0; i < loadData.Length; i++)
                 {
@@ -614,7 +614,7 @@ public class DataManager : MonoBehaviour
             int version = ES2.Load<int>(MAGICIAN_FILE_NAME, GetES2setting("version"));
             byte[] loadData = ES2.LoadArray<byte>(MAGICIAN_FILE_NAME, GetES2setting("upgradeData"));
 
-            if (loadData.Length < 7)
+            if (loadData.Length < (int)UPGRADE_TYPE.UPGRADE_COUNT)
             {
                 for (int i = 0; i < loadData.Length; i++)
                 {
@@ -804,8 +804,7 @@ public class DataManager : MonoBehaviour
             bFirstStart = true;
             giveRivalBonusDay = -1;
             lastPlayDay = System.DateTime.UtcNow.ToLocalTime().Day;
-            // This is the same value as MAX_PLAY_TICKET.
-            playTicket = 6;
+            playTicket = MAX_PLAY_TICKET;
 
             UserDataSave();
         }
@@ -852,7 +851,7 @@ public class DataManager : MonoBehaviour
             // The rival score for the day is 70% to 100% of the best score. For example, a best of
             // 10000 gives min 3000 and Range(7000, 10000), which is 7000 to 9999 since the upper
             // bound is excluded.
-            int min = (int)((float)score * 0.3f);
+            int min = (int)(score * 0.3f);
 
             rivalScore = UnityEngine.Random.Range(score - min, score);
         }
