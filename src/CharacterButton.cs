@@ -32,11 +32,11 @@ public class CharacterButton : MonoBehaviour {
 				char_face.transform.localScale = new Vector3(30.0f, 28.0f, 1.0f);
                 break;
             case CharacterManager.CHARACTER_INDEX.CHARACTER_ARCHER:
-				char_face.GetComponent<UISprite>().spriteName = "char_face_archer";
+				char_face.spriteName = "char_face_archer";
 				char_face.transform.localScale = new Vector3(24.0f, 28.0f, 1.0f);
                 break;
             case CharacterManager.CHARACTER_INDEX.CHARACTER_MAGICIAN:
-				char_face.GetComponent<UISprite>().spriteName = "char_face_wizard";
+				char_face.spriteName = "char_face_wizard";
 				char_face.transform.localScale = new Vector3(28.0f, 24.0f, 1.0f);
                 break;
             }

@@ -38,8 +38,8 @@ public class CharacterPanel : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		Vector2 tar = new Vector2(transform.localPosition.x, transform.localPosition.y);
-		if(tar == Vector2.zero)
+		Vector2 localPos = new Vector2(transform.localPosition.x, transform.localPosition.y);
+		if(localPos == Vector2.zero)
 		{
 			if(!transform.FindChild("back").gameObject.active)
 			transform.FindChild("back").gameObject.SetActiveRecursively(true);

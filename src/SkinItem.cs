@@ -42,8 +42,8 @@ public class SkinItem : MonoBehaviour {
 		characterBuyButton.gameObject.SetActiveRecursively(false);
 		characterSelectButton.isEnabled = false;
 		//캐릭터 언락 체크
-		bool i = DataManager.Instance.GetCharacterUnlock(charIndex);
-		if(i)
+		bool bUnlocked = DataManager.Instance.GetCharacterUnlock(charIndex);
+		if(bUnlocked)
 		{
 
 			characterSelectButton.isEnabled = true;

@@ -77,11 +77,11 @@ public class UpgradeObject : MonoBehaviour {
         }
 		for(int i = 0; i < curGrade; i++)
 		{
-			GameObject temp = Instantiate(forwardPrefabs) as GameObject;
-			temp.transform.parent = transform;
-            temp.transform.localPosition = new Vector3(custom_pos.x + i * width_size, custom_pos.y, 0.0f);
-            temp.transform.localScale = forwardPrefabs.transform.localScale;
-            spriteList.Add(temp);
+			GameObject front = Instantiate(forwardPrefabs) as GameObject;
+			front.transform.parent = transform;
+            front.transform.localPosition = new Vector3(custom_pos.x + i * width_size, custom_pos.y, 0.0f);
+            front.transform.localScale = forwardPrefabs.transform.localScale;
+            spriteList.Add(front);
         }
     }
 
@@ -89,11 +89,11 @@ public class UpgradeObject : MonoBehaviour {
 	{
 		if(curGrade + 1 > maxGradeCount) return;
         
-		GameObject temp = Instantiate(forwardPrefabs) as GameObject;
-		temp.transform.parent = transform;
-        temp.transform.localPosition = new Vector3(custom_pos.x + curGrade * width_size, custom_pos.y, 0.0f);
-        temp.transform.localScale = forwardPrefabs.transform.localScale;
-        spriteList.Add(temp);
+		GameObject front = Instantiate(forwardPrefabs) as GameObject;
+		front.transform.parent = transform;
+        front.transform.localPosition = new Vector3(custom_pos.x + curGrade * width_size, custom_pos.y, 0.0f);
+        front.transform.localScale = forwardPrefabs.transform.localScale;
+        spriteList.Add(front);
 		curGrade++;
 
 
