@@ -773,7 +773,7 @@ public class DataManager : MonoBehaviour
             }
             else
             {
-                latestWeek = GSUtil.GetCurrentWeekOfMonth();
+                latestWeek = GSUtil.GetCurrentWeekOfYear();
             }
 
             if (ES2.Exists(USER_FILE_NAME, GetES2setting("playticket_count")))
@@ -1006,7 +1006,7 @@ public class DataManager : MonoBehaviour
 
     public void SaveLatestWeek()
     {
-        latestWeek = GSUtil.GetCurrentWeekOfMonth();
+        latestWeek = GSUtil.GetCurrentWeekOfYear();
         ES2.Save(latestWeek, USER_FILE_NAME, GetES2setting("latest_week"));
     }
 

@@ -9,10 +9,10 @@ public class GSUtil
     }
 
     /// <summary>
-    /// Despite its name, returns the week of the year in local time, with weeks starting on Tuesday
-    /// and week 1 holding January 1.
+    /// Returns the week of the year in local time, with weeks starting on Tuesday and week 1
+    /// holding January 1.
     /// </summary>
-    public static int GetCurrentWeekOfMonth()
+    public static int GetCurrentWeekOfYear()
 	{
 		DateTimeFormatInfo fo = DateTimeFormatInfo.CurrentInfo;
 		Calendar cal = fo.Calendar;

@@ -110,7 +110,7 @@ public class KiiCloundManager : MonoBehaviour
 	{
 		string weekKey = string.Format("{0}_{1}",
 				System.DateTime.UtcNow.ToLocalTime().Year,
-				GSUtil.GetCurrentWeekOfMonth());
+				GSUtil.GetCurrentWeekOfYear());
 		
 		return weekKey;
 	}
@@ -119,7 +119,7 @@ public class KiiCloundManager : MonoBehaviour
 	{
 		string weekKey = string.Format("{0}_{1}", 
 				System.DateTime.UtcNow.ToLocalTime().Year,
-				GSUtil.GetCurrentWeekOfMonth() - 1);
+				GSUtil.GetCurrentWeekOfYear() - 1);
 		
 		return weekKey;
 	}
