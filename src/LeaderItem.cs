@@ -23,7 +23,7 @@ public class LeaderItem : MonoBehaviour {
     {
         // The 5x5 size is a placeholder; LoadImageIntoTexture resizes the texture to the
         // downloaded image.
-        Texture2D mds = new Texture2D(5, 5, TextureFormat.RGB24, false);
+        Texture2D texture = new Texture2D(5, 5, TextureFormat.RGB24, false);
         WWW www = new WWW(pictureUrl);
         yield return www;
         
@@ -32,14 +32,14 @@ public class LeaderItem : MonoBehaviour {
             Debug.Log(www.error);
             yield break;
         }
-        www.LoadImageIntoTexture(mds);
+        www.LoadImageIntoTexture(texture);
 		
 		// image is loaded and we have the image at this point so grab it and store it away for use later
-        byte[] bytes = mds.EncodeToPNG();
+        byte[] bytes = texture.EncodeToPNG();
         System.IO.File.WriteAllBytes(Application.persistentDataPath + "/" + id, bytes);
 
         GameObject pictureOb = this.transform.FindChild("picture").gameObject;
-        pictureOb.GetComponent<UITexture>().mainTexture = mds;
+        pictureOb.GetComponent<UITexture>().mainTexture = texture;
         pictureOb.SetActive(true);
     
     }
