@@ -12,7 +12,7 @@ public class LeaderBoardCameraFix : MonoBehaviour {
 		
 		float targetRatio = 0.625f;
 		
-		if( ratio != targetRatio && ratio < 0.625 )
+		if( ratio != targetRatio && ratio < targetRatio )
 		{
 			GetComponent<UIViewport>().fullSize = ratio / targetRatio; 	
 		}
@@ -38,7 +38,7 @@ public class LeaderBoardCameraFix : MonoBehaviour {
 
 				float targetRatio = 0.625f;
 				
-				if( ratio != targetRatio && ratio < 0.625 )
+				if( ratio != targetRatio && ratio < targetRatio )
 				{
 					GetComponent<UIViewport>().fullSize = targetRatio / ratio; 	
 				}
