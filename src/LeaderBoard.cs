@@ -25,7 +25,7 @@ public class LeaderBoard : MonoBehaviour {
     private int myBestScore;
     private bool bUpdateTable;
     private bool bRequestKiiUserScore;
-    private List<GameObject> arrayItem;
+    private List<GameObject> rows;
     private List<string> friendIdList;
     private bool bPictureUpdate;
     private Action onSessionOpened;
@@ -33,7 +33,7 @@ public class LeaderBoard : MonoBehaviour {
     void Awake()
     {
         GameManager.Instance.SetLeaderBoard(this);
-        arrayItem = new List<GameObject>();
+        rows = new List<GameObject>();
         friendIdList = new List<string>();
         Debug.Log("leaderboard awake");
     }
@@ -56,11 +56,11 @@ public class LeaderBoard : MonoBehaviour {
         }
 
         Debug.Log("1");
-		foreach(GameObject item in arrayItem)
+		foreach(GameObject item in rows)
 		{
             item.GetComponent<LeaderItem>().Destroy();
 		}
-		arrayItem.Clear();
+		rows.Clear();
 		
 		// cast the result to the type we know it to be. Dictionaries are always string keys with object values
 		var dict = ( Dictionary<string,object> )result;
@@ -68,7 +68,7 @@ public class LeaderBoard : MonoBehaviour {
 		Debug.Log("2");
 		Debug.Log(dict.GetType());
 		Debug.Log("3");
-        List<object> arrayData = (List<object>)dict["data"];
+        List<object> scoreEntries = (List<object>)dict["data"];
 		Debug.Log("4");
         int score = 0;
         string name = string.Empty;
@@ -80,10 +80,10 @@ public class LeaderBoard : MonoBehaviour {
         bool bRival = false;
         // Entries are taken in response order and ranks are given in that order, so the list is
         // expected to arrive sorted by score, highest first.
-        for (var i = 0; i < arrayData.Count; i++)
+        for (var i = 0; i < scoreEntries.Count; i++)
         {
 
-            Dictionary<string, object> internalDict = (Dictionary<string, object>)arrayData[i];
+            Dictionary<string, object> internalDict = (Dictionary<string, object>)scoreEntries[i];
             if (internalDict.ContainsKey("score"))
             {
                 // The score may arrive as any numeric type, so it goes through text before
@@ -231,11 +231,11 @@ public class LeaderBoard : MonoBehaviour {
     {
         Debug.Log("leaderboad logout");
         DataManager.Instance.FacebookConnect(false);
-        foreach (GameObject item in arrayItem)
+        foreach (GameObject item in rows)
         {
             item.GetComponent<LeaderItem>().Destroy();
         }
-        arrayItem.Clear();
+        rows.Clear();
         AddBlank();
         ScoreClear();
 
@@ -332,8 +332,8 @@ public class LeaderBoard : MonoBehaviour {
             {
                 DataManager.Instance.AddCrystalCount(2000);
                 DataManager.Instance.FirstLogin();
-                var permissions1 = new string[] { "publish_actions", "publish_stream" };
-                FacebookAndroid.reauthorizeWithPublishPermissions(permissions1, FacebookSessionDefaultAudience.Friends);
+                var permissions = new string[] { "publish_actions", "publish_stream" };
+                FacebookAndroid.reauthorizeWithPublishPermissions(permissions, FacebookSessionDefaultAudience.Friends);
             }
             else if(!DataManager.Instance.IsPermissionRequest())
             {
@@ -410,7 +410,7 @@ public class LeaderBoard : MonoBehaviour {
         obj.GetComponent<LeaderItem>().InitLeader(name, string.Format("{0:N0}", score), id, rank, bUpdatePicture);
         obj.transform.parent = _uiGrid.transform;
         obj.transform.localScale = Vector3.one;
-        arrayItem.Add(obj);
+        rows.Add(obj);
         _uiGrid.Reposition();
     }
 
@@ -445,7 +445,7 @@ public class LeaderBoard : MonoBehaviour {
                                                   DataManager.Instance.GetDailyScore());
         obj.transform.parent = _uiGrid.transform;
         obj.transform.localScale = Vector3.one;
-        arrayItem.Add(obj);
+        rows.Add(obj);
         _uiGrid.Reposition();
     }
 
@@ -493,7 +493,7 @@ public class LeaderBoard : MonoBehaviour {
         }
         obj.transform.parent = _uiGrid.transform;
         obj.transform.localScale = Vector3.one;
-        arrayItem.Add(obj);
+        rows.Add(obj);
         _uiGrid.Reposition();
     }
 
@@ -509,6 +509,6 @@ public class LeaderBoard : MonoBehaviour {
         obj.transform.parent = _uiGrid.transform;
         obj.transform.localScale = Vector3.one;
         _uiGrid.Reposition();
-        arrayItem.Add(obj);
+        rows.Add(obj);
     }
 }
