@@ -240,7 +240,7 @@ public class KiiCloundManager : MonoBehaviour
 
 	// SignUp
 
-	void SignIn(string userId, string name)
+	void SignUp(string userId, string name)
 	{
 		KiiUser user = null;
 		
@@ -279,7 +279,7 @@ public class KiiCloundManager : MonoBehaviour
 		if (bSignMode == true)
 		{
 			bSignMode = false;
-			SignIn(myUserId, myName);
+			SignUp(myUserId, myName);
 		}
 	}
 	
